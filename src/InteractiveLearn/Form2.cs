@@ -1,0 +1,69 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace InteractiveLearn
+{
+    public partial class Form2 : Form
+    {
+        public Form2()
+        {
+            InitializeComponent();
+        }
+
+        /// <summary>
+        /// Assumes another form is active when this loads, otherwise ActiveForm is null.
+        /// </summary>
+        private void Form2_Load(object sender, EventArgs e)
+        {
+            Icon = ActiveForm.Icon;
+            CenterToScreen();
+            // The tag holds the blink phase 0 or 1 and must be an int before the first tick
+            // unboxes it.
+            timer1.Tag = 1;
+            timer1.Enabled = true;
+        }
+
+        /// <summary>
+        /// Blocks until closed; both signal images must be set before ShowDialog, since the timer
+        /// starts in Load.
+        /// </summary>
+        public void ShowToolError(string txt, Image img, Image ramzorImgA, Image ramzorImgB, bool RTL)
+        {
+            toolpic.Image = img;
+            if (RTL)
+                label1.RightToLeft = RightToLeft.Yes;
+            else
+                label1.RightToLeft = RightToLeft.No;
+            label1.Text = txt;
+            m_ramzorImgB = ramzorImgB;
+            m_ramzorImgA = ramzorImgA;
+            ShowDialog();
+        }
+
+        private void button1_Click(object sender, EventArgs e)
+        {
+            timer1.Enabled = false;
+            Close();
+        }
+
+        private void label1_Click(object sender, EventArgs e)
+        {
+
+        }
+
+        private Image m_ramzorImgA;
+        private Image m_ramzorImgB;
+
+        private void timer1_Tick(object sender, EventArgs e)
+        {
+            // Flips between 1 and 0, alternating the images every 500 ms tick.
+            timer1.Tag = 1 - (int)timer1.Tag;
+            if ((int)timer1.Tag == 1)
+                ramzor.Image = m_ramzorImgB;
+            else
+                ramzor.Image = m_ramzorImgA;
+        }
+
+    }
+}
