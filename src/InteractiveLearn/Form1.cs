@@ -1204,7 +1204,7 @@ namespace InteractiveLearn
                                 // A 'parameter' row becomes a combo box that limits input to
                                 // t,v,a,x. A saved value not in that list is blanked, because a
                                 // combo cell can't show a value outside its items.
-                                paramlist.Rows[i].Cells[1] = (DataGridViewCell)GetParamsCellListValues("t,v,a,x");
+                                SetParamValueCell(i, GetParamsCellListValues("t,v,a,x"));
                                 paramlist.Rows[i].Cells[1].ToolTipText = m_labels.GetLabel(labels.LBL_IDS.TIP_PARAMGIRD_PRM_NEEDED);
                             }
                             else
@@ -1230,7 +1230,7 @@ namespace InteractiveLearn
                             string allnames = PrepareStepsNamesAsStr();
                             // A step-reference param becomes a combo box of earlier step names and
                             // their negatives, as built by PrepareStepsNamesAsStr.
-                            paramlist.Rows[i].Cells[1] = (DataGridViewCell)GetParamsCellListValues(allnames); 
+                            SetParamValueCell(i, GetParamsCellListValues(allnames));
                             paramlist.Rows[i].Cells[1].ToolTipText = m_labels.GetLabel(labels.LBL_IDS.TIP_PARAMGIRD_SELECTSTEP);
                             if (m_SolSRV.IsUserValueRelevant(sp.value, allnames))
                             {
@@ -1263,6 +1263,19 @@ namespace InteractiveLearn
             // error count is thrown away, so no errors are counted here.
             int temp = 0;
             CheckUserAnswer(ref temp, -1, -1);
+        }
+        /// <summary>
+        /// Puts the cell in the row's value column. Mono's cell collection inserts the new cell
+        /// before the old one instead of replacing it, so the old one is taken out here.
+        /// </summary>
+        private void SetParamValueCell(int rowindex, DataGridViewCell cell)
+        {
+            DataGridViewRow row = paramlist.Rows[rowindex];
+            row.Cells[1] = cell;
+            if (row.Cells.Count > paramlist.Columns.Count)
+            {
+                row.Cells.RemoveAt(2);
+            }
         }
         private DataGridViewComboBoxCell GetParamsCellListValues(String vls)
         {
@@ -1378,6 +1391,12 @@ namespace InteractiveLearn
 
             hsplit.Dock = System.Windows.Forms.DockStyle.Top;
             stepspanel.Dock = System.Windows.Forms.DockStyle.Fill;
+            // Under Mono a panel whose border changes gets a new window on top of the others;
+            // this stacks the windows again in the order of the Controls collection.
+            foreach (Control c in Controls.Cast<Control>().Reverse().ToList())
+            {
+                c.BringToFront();
+            }
             
         }
         /// <summary>

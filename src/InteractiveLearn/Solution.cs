@@ -24,6 +24,27 @@ namespace InteractiveLearn
 	}
 	
 	
+	/// <summary>
+	/// One parameter of a step: the learner's value beside the expected one.
+	/// </summary>
+	public class StepParam
+	{
+		public string name;      // the parameter name, as the tool lists it (v, x, t, s1, parameter...)
+		public string value;     // the learner's value
+		public string correctv;  // the expected value, "" when none is checked
+		public string label;     // the text shown in the parameters grid
+		public string imgname;   // the step image shown when this parameter is the chosen value
+		
+		public StepParam(string pname,string pvalue,string pcorrectv,string plabel,string pimgname)
+		{
+			name = pname;
+			value = pvalue;
+			correctv = pcorrectv;
+			label = plabel;
+			imgname = pimgname;
+		}
+	}
+	
 	public class SolutionStep
 	{
 		

@@ -7,6 +7,19 @@ using HintService;
 using System.Drawing;
 namespace InteractiveLearn
 {
+    /// <summary>
+    /// What the learner's state file holds for one question: its error count and whether it is solved.
+    /// </summary>
+    class StudentAnswer
+    {
+        public int errnum;
+        public bool state;
+        public StudentAnswer(int errnum, bool state)
+        {
+            this.errnum = errnum;
+            this.state = state;
+        }
+    }
     class Repository
     {
         const string FILENAME = "EQuestions.xml";
