@@ -2413,7 +2413,7 @@ namespace InteractiveLearn
             string fname="";
             GUIServices.SplitPathToDirFilePair(m_Repos.GetDBFileName(), ref path, ref fname);
             toolTip1.SetToolTip(qfilenamebut, m_Repos.GetDBFileName());
-            qfilenamebut.Text = "Questions File Name: " + path;
+            qfilenamebut.Text = "Questions File Name: " + fname;
         }
 
         /// <summary>
@@ -2624,7 +2624,8 @@ namespace InteractiveLearn
         {
             if (paramlist.Rows[e.RowIndex].Cells[e.ColumnIndex].Value != null && paramlist.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString().Contains("<edit-mode-key>"))
             {
-                ChangeModeToEdit();
+                // The grid is still ending the edit, so its rows are cleared only after it has.
+                BeginInvoke(new MethodInvoker(ChangeModeToEdit));
                 return;
             }
             ParamValueChange(e.RowIndex, e.ColumnIndex);
@@ -2692,6 +2693,9 @@ namespace InteractiveLearn
             SetqFileNameButtonText();
             qslist.Items.Clear();
             InitQuestionsFromXml();
+            // The list now holds another file's questions, so its first one is loaded even when
+            // the index is the one shown before.
+            m_idx = -1;
             if (qslist.Items.Count > 0)
             {
                 qslist.Items[0].Selected = true;

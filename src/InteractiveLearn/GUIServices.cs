@@ -123,18 +123,37 @@ namespace InteractiveLearn
         }
 
         /// <summary>
-        /// The index of the character whose cell holds the point, or -1.
+        /// The index of the character whose cell holds the point, or -1. The box may give the
+        /// index of the character after the point's own, so that one is tried too.
         /// </summary>
         static int GetCharIndexInPoint(RichTextBox box, Point p)
         {
             int idx = box.GetCharIndexFromPosition(p);
-            if (idx < 0 || idx >= box.TextLength)
-                return -1;
+            for (int i = idx; i >= 0 && i >= idx - 1; i--)
+            {
+                if (i < box.TextLength && GetCharCell(box, i).Contains(p))
+                    return i;
+            }
+            return -1;
+        }
+
+        /// <summary>
+        /// A character's cell reaches to the next character of its line, or as wide as the
+        /// character is when it ends the line.
+        /// </summary>
+        static Rectangle GetCharCell(RichTextBox box, int idx)
+        {
             Point cp = box.GetPositionFromCharIndex(idx);
-            Size cs = TextRenderer.MeasureText(box.Text[idx].ToString(), box.Font, Size.Empty, TextFormatFlags.NoPadding);
-            if (p.X < cp.X || p.X > cp.X + cs.Width || p.Y < cp.Y || p.Y > cp.Y + box.Font.Height)
-                return -1;
-            return idx;
+            int width = TextRenderer.MeasureText(box.Text[idx].ToString(), box.Font, Size.Empty, TextFormatFlags.NoPadding).Width;
+            if (idx + 1 < box.TextLength)
+            {
+                Point next = box.GetPositionFromCharIndex(idx + 1);
+                if (next.Y == cp.Y && next.X != cp.X)
+                    width = next.X - cp.X;
+            }
+            if (width < 0)
+                return new Rectangle(cp.X + width, cp.Y, -width, box.Font.Height);
+            return new Rectangle(cp.X, cp.Y, width, box.Font.Height);
         }
     }
 }

@@ -161,6 +161,9 @@ namespace InteractiveLearn
 
 		public  bool IsValidStepsContainStep(int stepid,string stepname)
 		{
+			// A step built in editing mode past the expected ones has no key: all its parameters count.
+			if (!m_validsteps.ContainsKey(stepid))
+				return true;
 			for ( int ii = 0 ; ii < m_validsteps[stepid].pList.Count; ii++)
 			{
 				if (m_validsteps[stepid].pList[ii].name == stepname)
@@ -397,7 +400,7 @@ namespace InteractiveLearn
 		
 		public CheckStepItemResult CheckStepItem(int stepindex,int paramid)
 		{
-			if (m_validsteps.Count==0)
+			if (!m_validsteps.ContainsKey(stepindex))
 					return CheckStepItemResult.noanswer;
 				
 			// Matching is by parameter name, so the two steps may list parameters in a different
@@ -439,6 +442,9 @@ namespace InteractiveLearn
 		// return true when step is completed
 		public bool CheckStep(int stepindex)
 		{
+			// A step with no expected one, built in editing mode, is never complete.
+			if (!m_validsteps.ContainsKey(stepindex))
+				return false;
 			bool cmpl = true;
 			// Indexes come from the expected step, but CheckStepItem uses them on the learner
 			// step, so both must have the same parameter count.

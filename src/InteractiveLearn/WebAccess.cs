@@ -142,6 +142,8 @@ namespace InteractiveLearn
                 WebResponse oResponse = orequest.GetResponse();
                 StreamReader sr = new StreamReader(oResponse.GetResponseStream());
                 lines = sr.ReadToEnd();
+                // An open response keeps its connection, and the next requests wait for one.
+                oResponse.Close();
                 return lines;
             }
             catch (Exception e)
