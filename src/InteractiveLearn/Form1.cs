@@ -1852,11 +1852,11 @@ namespace InteractiveLearn
             CheckUserAnswer(ref errnum, ParamListrowid,m_currentstep);
 
             tmpe = errnum;
-            // The repository may raise errnum above what the check found here. The list text is
-            // refreshed only when the count grows.
+            // The repository adds the errors found here to the question's count and gives back the
+            // total. The list text is refreshed only when the count grows.
             m_Repos.SetStudentAnswer(m_questions[qslist.SelectedIndices[0]], m_SolSRV.GetStepList(), ref errnum, ok_pic.Visible);
             m_Repos.SaveStudentToFile();
-            if (errnum > tmpe)
+            if (tmpe > 0)
             {
                 SetCurretQErrnum(errnum.ToString());
             }

@@ -35,6 +35,14 @@ namespace InteractiveLearn.Tests
             Directory.Delete(WorkDir, true);
         }
 
+        /// <summary>
+        /// The question files the website stand-in serves.
+        /// </summary>
+        protected static string SiteFolder
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "site"); }
+        }
+
         protected string StudentFile
         {
             get { return Path.Combine(WorkDir, "config", "iTrainer", "EStudent.xml"); }
@@ -70,26 +78,50 @@ namespace InteractiveLearn.Tests
         }
 
         /// <summary>
-        /// Runs the action on the first open form of type T once it is shown, from a timer of the
-        /// modal loop that shows it.
+        /// From a timer of the modal loop that shows it, runs the action on the shown dialog of
+        /// type T until the action returns true.
         /// </summary>
-        protected static void WhenShown<T>(Action<T> act) where T : Form
+        protected static void WhenShown<T>(Func<T, bool> act) where T : Form
         {
             Timer timer = new Timer();
             timer.Interval = 200;
             timer.Tick += delegate
             {
-                foreach (Form f in Application.OpenForms)
+                foreach (Form f in new System.Collections.ArrayList(Application.OpenForms))
                 {
-                    if (f is T && f.Visible)
+                    if (f is T && f.Visible && f.Modal && act((T)f))
                     {
                         timer.Stop();
-                        act((T)f);
                         return;
                     }
                 }
             };
             timer.Start();
+        }
+
+        protected static void SelectQuestion(Form1 form, int index)
+        {
+            Get<ListView>(form, "qslist").Items[index].Selected = true;
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Adds the tool as a double click on it does.
+        /// </summary>
+        protected static void AddTool(Form1 form, string tool)
+        {
+            Call(form, "AddSelectedToolToSteps", tool);
+            Call(form, "SelectNewItemInSolutionSteps");
+        }
+
+        /// <summary>
+        /// Types the value into the row's value cell and ends the edit.
+        /// </summary>
+        protected static void TypeValue(Form1 form, int row, string value)
+        {
+            DataGridView grid = Get<DataGridView>(form, "paramlist");
+            grid.Rows[row].Cells[1].Value = value;
+            Call(form, "paramlist_CellEndEdit", grid, new DataGridViewCellEventArgs(1, row));
         }
     }
 }
