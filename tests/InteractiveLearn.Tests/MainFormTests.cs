@@ -59,7 +59,7 @@ namespace InteractiveLearn.Tests
 
             AddTool(form, "timebyspeed");
             ListView steps = Get<ListView>(form, "solution_steps");
-            Assert.Equal(1, steps.Items.Count);
+            Assert.Single(steps.Items);
             Assert.Equal("A", steps.Items[0].SubItems[1].Text);
         }
 
@@ -124,7 +124,7 @@ namespace InteractiveLearn.Tests
             form = StartForm();
             Assert.True(Get<ListView>(form, "qslist").Items[1].Selected);
             Assert.Equal("1", Get<ListView>(form, "qslist").Items[1].SubItems[1].Text);
-            Assert.Equal(1, Get<ListView>(form, "solution_steps").Items.Count);
+            Assert.Single(Get<ListView>(form, "solution_steps").Items);
             Assert.Equal("60", Get<DataGridView>(form, "paramlist").Rows[0].Cells[1].Value);
         }
 
