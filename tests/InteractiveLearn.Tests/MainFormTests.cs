@@ -214,6 +214,7 @@ namespace InteractiveLearn.Tests
             string other = Path.Combine(WorkDir, "MotionEnglish.xml");
             File.Copy(Path.Combine(SiteFolder, "MotionEnglish.xml"), other);
             Form1 form = StartForm();
+            SelectQuestion(form, 0);
             form.UpdateQFileHandler(other);
 
             Assert.Equal(2, Get<ListView>(form, "qslist").Items.Count);
