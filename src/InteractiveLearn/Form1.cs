@@ -56,6 +56,7 @@ namespace InteractiveLearn
 
         string m_lastselectedtext = "";
         int m_idx = -1;
+        ListViewItem m_doubleclickedtool;
 
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.RichTextBox questiontxt;
@@ -974,8 +975,22 @@ namespace InteractiveLearn
         {
             e.Effect = DragDropEffects.Copy;
         }
+        /// <summary>
+        /// Adds the tool that tools_MouseDown found under the pointer. This runs on the button's
+        /// release: a dialog opened during the press would keep the release from the list, and
+        /// Mono would then count its next press as a double click too.
+        /// </summary>
         private void tools_DoubleClick(object sender, EventArgs e)
         {
+            if (m_doubleclickedtool == null)
+            {
+                return;
+            }
+            string selected = m_doubleclickedtool.Name;
+            m_doubleclickedtool = null;
+
+            AddSelectedToolToSteps(selected);
+            SelectNewItemInSolutionSteps();
         }
 
         private void tools_SelectedIndexChanged(object sender, EventArgs e)
@@ -983,7 +998,8 @@ namespace InteractiveLearn
          }
 
         /// <summary>
-        /// A double click adds the selected tool directly. A single press on an item starts a drag
+        /// A double click keeps the tool under the pointer for tools_DoubleClick to add; the
+        /// selection may not have moved to it yet. A single press on an item starts a drag
         /// that carries the tool Name, which solution_steps_DragDrop then looks up.
         /// </summary>
         private void tools_MouseDown(object sender, MouseEventArgs e)
@@ -993,14 +1009,7 @@ namespace InteractiveLearn
             ListViewItem item = lv.GetItemAt(e.X, e.Y);
             if (e.Clicks == 2)
             {
-                if (tools.SelectedIndices.Count == 0)
-                {
-                    return;
-                }
-                string selected = tools.SelectedItems[0].Name;
-
-                AddSelectedToolToSteps(selected);
-                SelectNewItemInSolutionSteps();
+                m_doubleclickedtool = item;
                 return;
             }
            
@@ -1115,9 +1124,11 @@ namespace InteractiveLearn
                 }
                 if(qslist.SelectedIndices.Count > 0)
                 {
-                    // A null step list records only the error count, with state false. This runs
-                    // even when the tool was accepted, so errnum 0 is passed in that case.
-                    m_Repos.SetStudentAnswer(m_questions[qslist.SelectedIndices[0]],null ,ref errnum, false);
+                    // The answer is saved again with the steps on screen and the question's present
+                    // state, adding the tool's error count; in edit mode the steps are the answer
+                    // key, so none are saved. This runs even when the tool was accepted, so errnum
+                    // 0 is passed in that case.
+                    m_Repos.SetStudentAnswer(m_questions[qslist.SelectedIndices[0]], IsEditMode() ? null : m_SolSRV.GetStepList(), ref errnum, ok_pic.Visible);
                     
                 }
                 m_Repos.SaveStudentToFile();
@@ -2509,7 +2520,9 @@ namespace InteractiveLearn
                 m_SolSRV.UpdateStepsColumnTexts(m_labels.GetLabel(labels.LBL_IDS.LBL_STEPS_HEADERS));  
                
                 LoadAllQuestions();
-                // Assumes the question list isn't empty after reloading.
+                // The question is loaded again in the new language even when it is the one
+                // shown before. Assumes the question list isn't empty after reloading.
+                m_idx = -1;
                 qslist.Items[0].Selected = true;                    
                 return true;
                 

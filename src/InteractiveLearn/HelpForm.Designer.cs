@@ -40,13 +40,13 @@ namespace InteractiveLearn
             this.helptxt.Location = new System.Drawing.Point(12, 12);
             this.helptxt.Name = "helptxt";
             this.helptxt.Padding = new System.Windows.Forms.Padding(6);
-            this.helptxt.Size = new System.Drawing.Size(476, 300);
+            this.helptxt.Size = new System.Drawing.Size(476, 390);
             this.helptxt.TabIndex = 1;
             this.helptxt.Text = "helptxt";
             // 
             // okbut
             // 
-            this.okbut.Location = new System.Drawing.Point(204, 322);
+            this.okbut.Location = new System.Drawing.Point(204, 412);
             this.okbut.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.okbut.Name = "okbut";
             this.okbut.Size = new System.Drawing.Size(92, 30);
@@ -59,7 +59,7 @@ namespace InteractiveLearn
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(500, 364);
+            this.ClientSize = new System.Drawing.Size(500, 454);
             this.Controls.Add(this.okbut);
             this.Controls.Add(this.helptxt);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;

@@ -331,6 +331,7 @@ namespace InteractiveLearn
 
             if (!File.Exists(GetDBFileName()))
             {
+                err = "noqs";
                 return false;
             }
 

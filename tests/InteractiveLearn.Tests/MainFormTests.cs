@@ -23,6 +23,28 @@ namespace InteractiveLearn.Tests
         }
 
         [Fact]
+        public void EveryStartWithoutTheQuestionsFileWarnsAndOpensEmpty()
+        {
+            File.Delete(QFile);
+            for (int start = 0; start < 2; start++)
+            {
+                string warned = null;
+                WhenShown<Form>(box =>
+                {
+                    warned = Get<string>(box, "msgbox_text");
+                    box.DialogResult = DialogResult.OK;
+                    return true;
+                });
+                Form1 form = StartForm();
+                Assert.StartsWith("לא נמצא קובץ שאלות", warned);
+                Assert.Empty(Get<ListView>(form, "qslist").Items);
+                // The learner's state is written 2 s after start; the next start reads it.
+                Call(form, "SaveRectTimer_Tick", null, null);
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void ChoosingAQuestionShowsItsTextPictureAndStepsTitle()
         {
             // The first question's key no longer fits its text.
@@ -52,12 +74,14 @@ namespace InteractiveLearn.Tests
                 Get<Button>(dialog, "button1").PerformClick();
                 return true;
             });
-            AddTool(form, "summing");
+            // The double-clicked tool counts, not the one selected before.
+            Get<ListView>(form, "tools").Items["timebyspeed"].Selected = true;
+            DoubleClickTool(form, "summing");
             Assert.Equal("This tool is needed later in the solution, but not now.", message);
             Assert.Equal(Color.Red, Get<ListView>(form, "tools").Items["summing"].ForeColor);
             Assert.Equal("1", Get<ListView>(form, "qslist").Items[1].SubItems[1].Text);
 
-            AddTool(form, "timebyspeed");
+            DoubleClickTool(form, "timebyspeed");
             ListView steps = Get<ListView>(form, "solution_steps");
             Assert.Single(steps.Items);
             Assert.Equal("A", steps.Items[0].SubItems[1].Text);
@@ -115,16 +139,32 @@ namespace InteractiveLearn.Tests
         public void ProgressComesBackAfterARestart()
         {
             Form1 form = StartForm();
+            SelectQuestion(form, 0);
+            AddTool(form, "timebyspeed");
+            TypeValue(form, 0, "60");
+            TypeValue(form, 1, "120");
+            TypeValue(form, 3, "t");
+            // A wrong tool on a solved question keeps it solved.
+            WhenShown<Form2>(dialog =>
+            {
+                Get<Button>(dialog, "button1").PerformClick();
+                return true;
+            });
+            AddTool(form, "distancecalc");
             SelectQuestion(form, 1);
             AddTool(form, "timebyspeed");
             TypeValue(form, 0, "70");
             TypeValue(form, 0, "60");
+            AddTool(form, "timebyspeed");
             form.Dispose();
 
             form = StartForm();
-            Assert.True(Get<ListView>(form, "qslist").Items[1].Selected);
-            Assert.Equal("1", Get<ListView>(form, "qslist").Items[1].SubItems[1].Text);
-            Assert.Single(Get<ListView>(form, "solution_steps").Items);
+            ListView qslist = Get<ListView>(form, "qslist");
+            Assert.True(qslist.Items[1].Selected);
+            Assert.Equal(0, qslist.Items[0].ImageIndex);
+            Assert.Equal("1", qslist.Items[0].SubItems[1].Text);
+            Assert.Equal("1", qslist.Items[1].SubItems[1].Text);
+            Assert.Equal(2, Get<ListView>(form, "solution_steps").Items.Count);
             Assert.Equal("60", Get<DataGridView>(form, "paramlist").Rows[0].Cells[1].Value);
         }
 
@@ -175,6 +215,8 @@ namespace InteractiveLearn.Tests
         public void ChangingTheLanguageRebuildsTheTextsAndIsKept()
         {
             Form1 form = StartForm();
+            SelectQuestion(form, 0);
+            AddTool(form, "timebyspeed");
             WhenShown<Form>(box =>
             {
                 box.DialogResult = DialogResult.OK;
@@ -188,6 +230,10 @@ namespace InteractiveLearn.Tests
             Assert.Equal("תיאור", Get<ListView>(form, "solution_steps").Columns[0].Text);
             Assert.Equal("v (מהירות)", Get<ContextMenuStrip>(form, "cmenu").Items[0].Text);
             Assert.Equal(RightToLeft.Yes, Get<ListView>(form, "qslist").RightToLeft);
+            // The question on screen is shown again in the new language.
+            Assert.Equal("שלבי הפיתרון (0/1)", Get<Label>(form, "stepstitle").Text);
+            Assert.Equal("ממתין", Get<ListView>(form, "solution_steps").Items[0].SubItems[2].Text);
+            Assert.Equal("נעלם", Get<DataGridView>(form, "paramlist").Rows[3].Cells[0].Value);
             form.Dispose();
 
             form = StartForm();

@@ -115,6 +115,18 @@ namespace InteractiveLearn.Tests
         }
 
         /// <summary>
+        /// Double-clicks the tool as Mono raises it: a press counted as the second click, then
+        /// DoubleClick on the button's release.
+        /// </summary>
+        protected static void DoubleClickTool(Form1 form, string tool)
+        {
+            ListView tools = Get<ListView>(form, "tools");
+            System.Drawing.Rectangle item = tools.Items[tool].Bounds;
+            Call(form, "tools_MouseDown", tools, new MouseEventArgs(MouseButtons.Left, 2, item.X + 5, item.Y + 5, 0));
+            Call(form, "tools_DoubleClick", tools, EventArgs.Empty);
+        }
+
+        /// <summary>
         /// Types the value into the row's value cell and ends the edit.
         /// </summary>
         protected static void TypeValue(Form1 form, int row, string value)
