@@ -15,6 +15,8 @@ namespace HintService
             RectText.Width -= 16;
             RectText.Inflate(-5, -5);
             DrawText(e.Graphics, this.Font, this.Text, Pen, RectText);
+            Brush.Dispose();
+            Pen.Dispose();
         }
 
         private void DrawText(Graphics g, Font ff, string txt, Pen p, Rectangle Rect)
@@ -36,10 +38,13 @@ namespace HintService
             Pen pen = new Pen(Color.Black, 3);
             gp = GetRoundRectGP(rect, 10);
             e.Graphics.DrawPath(pen, gp);
+            pen.Dispose();
+            gp.Dispose();
 
             rect.Inflate(1, 1);
-            GetRoundRectGP(rect, 10);
+            gp = GetRoundRectGP(rect, 10);
             this.Region = new Region(gp);
+            gp.Dispose();
         }
 
         private GraphicsPath GetRoundRectGP(Rectangle r, int radius)

@@ -79,6 +79,7 @@ namespace HintService
             Graphics G = l.CreateGraphics();
 
             l.Height = Convert.ToInt32(G.MeasureString(l.Text, m_font, l.Width - LINELEN).Height + l.Font.SizeInPoints * 2);
+            G.Dispose();
             l.Location = new Point(piclocation.X - l.Width + 16, piclocation.Y - 12);
             
             l.Visible = true;

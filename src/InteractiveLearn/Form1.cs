@@ -1023,8 +1023,8 @@ namespace InteractiveLearn
             e.Effect = DragDropEffects.Copy;
         }
         /// <summary>
-        /// Only text drops count. A value dropped on any cell is written there and processed as a
-        /// column-1 change.
+        /// Only text drops count. A value dropped on any cell of a row is written to its value cell
+        /// and processed as a column-1 change.
         /// </summary>
         private void paramlist_DragDrop(object sender, DragEventArgs e)
         {
@@ -1039,7 +1039,7 @@ namespace InteractiveLearn
             DataGridView.HitTestInfo hti = paramlist.HitTest(RelativePt.X, RelativePt.Y);
             if (hti.RowIndex >= 0 && hti.ColumnIndex >= 0)
             {
-                paramlist.Rows[hti.RowIndex].Cells[hti.ColumnIndex].Value = valstr;
+                paramlist.Rows[hti.RowIndex].Cells[1].Value = valstr;
                 ParamValueChange(hti.RowIndex, 1);
             }            
         }
@@ -1122,13 +1122,13 @@ namespace InteractiveLearn
                     item.ForeColor = System.Drawing.Color.Red;
                     errnum = 1;
                 }
-                if(qslist.SelectedIndices.Count > 0)
+                if(qslist.SelectedIndices.Count > 0 || m_idx >= 0)
                 {
                     // The answer is saved again with the steps on screen and the question's present
                     // state, adding the tool's error count; in edit mode the steps are the answer
                     // key, so none are saved. This runs even when the tool was accepted, so errnum
                     // 0 is passed in that case.
-                    m_Repos.SetStudentAnswer(m_questions[qslist.SelectedIndices[0]], IsEditMode() ? null : m_SolSRV.GetStepList(), ref errnum, ok_pic.Visible);
+                    m_Repos.SetStudentAnswer(m_questions[GetSafeSelectedQuestionViewItem().Index], IsEditMode() ? null : m_SolSRV.GetStepList(), ref errnum, ok_pic.Visible);
                     
                 }
                 m_Repos.SaveStudentToFile();
@@ -1140,8 +1140,8 @@ namespace InteractiveLearn
         }
         /// <summary>
         /// Builds the combo choices for "which earlier step" params. For each earlier step it adds
-        /// the name and a negated form, so steps A and B give "A,-A,B,-B". The last item in the
-        /// list is the step being edited and is left out, so a step can't refer to itself.
+        /// the name and a negated form, so steps A and B give "A,-A,B,-B". The step being edited
+        /// and those after it are left out, so a step can't refer to itself.
         /// </summary>
         private string PrepareStepsNamesAsStr()
         {
@@ -1149,9 +1149,8 @@ namespace InteractiveLearn
             allnames = "";
             foreach (ListViewItem lvi in solution_steps.Items)
             {
-                // Stops at the last item, the current step; with a single step the result is
-                // empty.
-                if(lvi.Index == solution_steps.Items.Count-1)
+                // Stops at the current step; for the first step the result is empty.
+                if(lvi.Index == m_currentstep)
                 {
                     return allnames;
                 }
@@ -1781,18 +1780,29 @@ namespace InteractiveLearn
             List<SolutionStep> stepslist = m_SolSRV.GetStepList();
             
             m_Repos.AddQuestion(stepslist,edittxt.Text,editqlbltxt.Text,questiontxt.Text,CryptoSrv.GetEcnryptedMD5(questiontxt.Text));  
-            m_Repos.SaveToFile();
+            SaveQuestionsFile();
         }
         private void UpdateQuestionTextToXML()
         {
             m_Repos.UpdateQuestion(null, edittxt.Text, questiontxt.Text, CryptoSrv.GetEcnryptedMD5(questiontxt.Text));  
-            m_Repos.SaveToFile();
+            SaveQuestionsFile();
         }
         private void UpdateQuestionStepsToXML()
         {
             List<SolutionStep> stepslist = m_SolSRV.GetStepList();
             m_Repos.UpdateQuestion(stepslist, edittxt.Text, "","");  
-            m_Repos.SaveToFile();
+            SaveQuestionsFile();
+        }
+        /// <summary>
+        /// Writes the questions file, and tells the author when it could not be written.
+        /// </summary>
+        private void SaveQuestionsFile()
+        {
+            string errval = "";
+            if (!m_Repos.SaveToFile(ref errval))
+            {
+                MessageBox.Show(errval, "iTrainer", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+            }
         }
 
         private void paramlist_CellContentClick(object sender, DataGridViewCellEventArgs e)
@@ -1865,7 +1875,7 @@ namespace InteractiveLearn
             tmpe = errnum;
             // The repository adds the errors found here to the question's count and gives back the
             // total. The list text is refreshed only when the count grows.
-            m_Repos.SetStudentAnswer(m_questions[qslist.SelectedIndices[0]], m_SolSRV.GetStepList(), ref errnum, ok_pic.Visible);
+            m_Repos.SetStudentAnswer(m_questions[GetSafeSelectedQuestionViewItem().Index], m_SolSRV.GetStepList(), ref errnum, ok_pic.Visible);
             m_Repos.SaveStudentToFile();
             if (tmpe > 0)
             {
@@ -1967,9 +1977,7 @@ namespace InteractiveLearn
             if (x == m_SolSRV.GetQuestionStepsNum())
             {
                 ok_pic.Visible = true;
-                // SelectedItems[0] assumes a question is selected here, unlike the else branch,
-                // which falls back through GetSafeSelectedQuestionViewItem.
-                qslist.SelectedItems[0].ImageIndex = 0;
+                GetSafeSelectedQuestionViewItem().ImageIndex = 0;
                 if(ParamListrowid >=0 )
                     play("qok");
             }
@@ -1986,8 +1994,9 @@ namespace InteractiveLearn
             
         }
         /// <summary>
-        /// Returns the selected question item. During reselection the ListView briefly has nothing
-        /// selected, so it falls back to the last loaded index m_idx, then to item 0.
+        /// Returns the selected question item. During reselection, or after a click on the list's
+        /// empty area, the ListView has nothing selected, so it falls back to the last loaded
+        /// index m_idx, then to item 0.
         /// </summary>
         private ListViewItem GetSafeSelectedQuestionViewItem()
         {
@@ -2003,9 +2012,9 @@ namespace InteractiveLearn
         }
         private void SetCurretQErrnum(string errstr)
         {
-            if (qslist.SelectedItems.Count > 0)
+            if (qslist.SelectedItems.Count > 0 || m_idx >= 0)
             {
-                qslist.SelectedItems[0].SubItems[1].Text = errstr;
+                GetSafeSelectedQuestionViewItem().SubItems[1].Text = errstr;
             }
         }
 
@@ -2017,7 +2026,7 @@ namespace InteractiveLearn
             UpdateQ.Visible = true;
             updateQtest_but.Visible = true;
             edittxt.Visible = true;
-            edittxt.Text = m_questions[qslist.SelectedIndices[0]];
+            edittxt.Text = m_questions[GetSafeSelectedQuestionViewItem().Index];
             m_SolSRV.CleanList();
             paramlist.Rows.Clear();
             ok_pic.Visible = false;

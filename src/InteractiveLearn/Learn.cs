@@ -511,14 +511,17 @@ namespace iTrainerPics
 	{
 		private XmlDocument picsxml;
 
-		void SaveToFile()
+		bool SaveToFile()
 		{
 			try
 			{
 				picsxml.Save(GetDBFileName());
 			}
 			catch
-			{}
+			{
+				return false;
+			}
+			return true;
 		}
 
 		// build an XPath string literal that stays valid whatever quotes the value holds
@@ -544,18 +547,14 @@ namespace iTrainerPics
 
 			XmlElement existingsec = picsxml.DocumentElement;
 				
-			// Looks for picture elements right under the root by their name attribute, while the
-			// other methods look up question elements.
-			string strc="picture[@name=" + XPathLiteral(oldname) + "]";  
+			string strc="question[@name=" + XPathLiteral(oldname) + "]";  
 			XmlNode node =  (XmlElement) existingsec.SelectSingleNode(strc);
 			if (node == null)
 				return false;
 
 			node.Attributes["name"].Value = newname;
 			
-			SaveToFile();
-			
-			return true;
+			return SaveToFile();
 		}
 		
 		// delete picture
@@ -577,9 +576,7 @@ namespace iTrainerPics
 			if (imgnode != null)
 				node.RemoveChild(imgnode);
 
-			SaveToFile();
-			
-			return true;
+			return SaveToFile();
 		}
 		
 		
@@ -646,8 +643,7 @@ namespace iTrainerPics
 			imgel.InnerText = ImageToBase64(pImage,System.Drawing.Imaging.ImageFormat.Jpeg);
 			node.AppendChild(imgel);
 				
-			SaveToFile();
-			return true;
+			return SaveToFile();
 		}
 
 		string m_xmlfilename= "";

@@ -63,14 +63,19 @@ namespace InteractiveLearn
         {
             string fname = "", qLang = "", qLabel = "";
             string lines = GetWebSiteResponse("GetQs.asp", m_hostname);
-            // Responses that are not XML, including exception messages, are shown as errors. A
-            // reply shorter than 7 characters makes Substring throw.
-            if (!lines.Substring(1, 6).Contains("xml")) {
+            // Responses that are not XML, including exception messages and replies too short to
+            // hold the declaration, are shown as errors.
+            if (lines.Length < 7 || !lines.Substring(1, 6).Contains("xml")) {
                 label1.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS)
                     + Environment.NewLine + lines;
                 return;
             }
-            Qlist.LoadXml(lines);
+            try { Qlist.LoadXml(lines); }
+            catch (XmlException e) {
+                label1.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS)
+                    + Environment.NewLine + e.Message;
+                return;
+            }
             XmlElement root = Qlist.DocumentElement;
             // A missing version attribute falls back to the given default string.
             string appver = GetSafeAttrFromXML(root, "applastversion", "0.3.9");
@@ -139,11 +144,13 @@ namespace InteractiveLearn
             {
                 string query = myURL + "/" + pagename;
                 WebRequest orequest = WebRequest.Create(query);
-                WebResponse oResponse = orequest.GetResponse();
-                StreamReader sr = new StreamReader(oResponse.GetResponseStream());
-                lines = sr.ReadToEnd();
-                // An open response keeps its connection, and the next requests wait for one.
-                oResponse.Close();
+                // An open response keeps its connection, and the next requests wait for one, so it
+                // is closed even when reading it fails.
+                using (WebResponse oResponse = orequest.GetResponse())
+                using (StreamReader sr = new StreamReader(oResponse.GetResponseStream()))
+                {
+                    lines = sr.ReadToEnd();
+                }
                 return lines;
             }
             catch (Exception e)
@@ -203,27 +210,33 @@ namespace InteractiveLearn
         {
             string lines = GetWebSiteResponse("GetQs.asp?qname=" + fname, m_hostname);
 
-            if (!lines.Substring(1, 6).Contains("xml")) {
+            if (lines.Length < 7 || !lines.Substring(1, 6).Contains("xml")) {
                 label1.Text = "בעיה בגישה לאתר." + Environment.NewLine + lines;
                 return false;
             }
-            // Write failures are swallowed inside the save, so true here only means the response
-            // looked like XML.
-            SaveQxmlToFile(fname + ".xml", lines);
-            return true;
+            return SaveQxmlToFile(fname + ".xml", lines);
         }
-        private void SaveQxmlToFile(string fname, string xmlbody)
+        /// <summary>
+        /// Returns false, with the reason shown in the dialog, when the file could not be written.
+        /// </summary>
+        private bool SaveQxmlToFile(string fname, string xmlbody)
         {
             try
             {
                 string fpath = GetPathInCurrentDirectory(fname);
                 if (fpath == null)
-                    return;
-                StreamWriter sw = new StreamWriter(fpath);
-                sw.Write(xmlbody);
-                sw.Close();
+                    return false;
+                using (StreamWriter sw = new StreamWriter(fpath))
+                {
+                    sw.Write(xmlbody);
+                }
+                return true;
             }
-            catch { }
+            catch (Exception e)
+            {
+                label1.Text = e.Message;
+                return false;
+            }
         }
 
         /// <summary>

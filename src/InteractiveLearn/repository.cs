@@ -268,10 +268,11 @@ namespace InteractiveLearn
             catch { return 0; }
 
         }
-        public void SaveToFile()
+        public bool SaveToFile(ref string err)
         {
             try { chainxml.Save(GetDBFileName()); }
-            catch { }
+            catch (Exception e) { err = e.Message; return false; }
+            return true;
         }
         public void SaveStudentToFile()
         {

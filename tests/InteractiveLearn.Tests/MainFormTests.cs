@@ -67,6 +67,8 @@ namespace InteractiveLearn.Tests
         {
             Form1 form = StartForm();
             SelectQuestion(form, 1);
+            // The question shown keeps the error when the list's selection is cleared.
+            Get<ListView>(form, "qslist").SelectedItems.Clear();
             string message = null;
             WhenShown<Form2>(dialog =>
             {
@@ -80,6 +82,7 @@ namespace InteractiveLearn.Tests
             Assert.Equal("This tool is needed later in the solution, but not now.", message);
             Assert.Equal(Color.Red, Get<ListView>(form, "tools").Items["summing"].ForeColor);
             Assert.Equal("1", Get<ListView>(form, "qslist").Items[1].SubItems[1].Text);
+            Assert.Contains("errnum=\"1\"", File.ReadAllText(StudentFile));
 
             DoubleClickTool(form, "timebyspeed");
             ListView steps = Get<ListView>(form, "solution_steps");
@@ -94,6 +97,8 @@ namespace InteractiveLearn.Tests
             SelectQuestion(form, 0);
             AddTool(form, "timebyspeed");
             DataGridView grid = Get<DataGridView>(form, "paramlist");
+            // A click on the list's empty area clears its selection; the question shown still counts.
+            Get<ListView>(form, "qslist").SelectedItems.Clear();
 
             TypeValue(form, 0, "60");
             TypeValue(form, 1, "100");
@@ -120,9 +125,11 @@ namespace InteractiveLearn.Tests
             DataGridView grid = Get<DataGridView>(form, "paramlist");
             RichTextBox questiontxt = Get<RichTextBox>(form, "questiontxt");
 
-            Rectangle cell = grid.GetCellDisplayRectangle(1, 1, false);
+            // Dropped on the row's label, the number goes to its value cell.
+            Rectangle cell = grid.GetCellDisplayRectangle(0, 1, false);
             Point drop = grid.PointToScreen(new Point(cell.X + 5, cell.Y + 5));
             Call(form, "paramlist_DragDrop", grid, new DragEventArgs(new DataObject("120 "), 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy));
+            Assert.Equal("x", grid.Rows[1].Cells[0].Value);
             Assert.Equal("120", grid.Rows[1].Cells[1].Value);
             Assert.Equal(Color.Black, grid.Rows[1].DefaultCellStyle.ForeColor);
 
@@ -266,6 +273,20 @@ namespace InteractiveLearn.Tests
             Assert.Equal(2, Get<ListView>(form, "qslist").Items.Count);
             Assert.StartsWith("A train travels at 60 km/h", Get<RichTextBox>(form, "questiontxt").Text);
             Assert.Contains("qfilename=\"" + other + "\"", File.ReadAllText(StudentFile));
+            Assert.Equal("Questions File Name: MotionEnglish.xml", Get<Button>(form, "qfilenamebut").Text);
+        }
+
+        [Fact]
+        public void AQuestionRenamedThroughItsPictureLinkIsSavedAndAFailedSaveIsReported()
+        {
+            Form1 form = StartForm();
+            iTrainerPics.QPictures pics = Get<iTrainerPics.QPictures>(form, "m_QPIC");
+            Assert.True(pics.RenamePicInXml("train", "express"));
+            Assert.Contains("<question name=\"express\"", File.ReadAllText(QFile));
+
+            File.Delete(QFile);
+            Directory.CreateDirectory(QFile);
+            Assert.False(pics.DeletePicInXml("ball"));
         }
 
         [Fact]
@@ -291,6 +312,7 @@ namespace InteractiveLearn.Tests
             Form1 form = StartForm();
             SelectQuestion(form, 0);
             AddTool(form, "timebyspeed");
+            Get<ListView>(form, "qslist").SelectedItems.Clear();
             TypeValue(form, 0, "<edit-mode-key>");
             Application.DoEvents();
             Assert.True(Get<Button>(form, "SaveQ").Visible);
@@ -300,6 +322,20 @@ namespace InteractiveLearn.Tests
             AddTool(form, "timebyspeed");
             AddTool(form, "summing");
             TypeValue(form, 0, "A");
+            // A questions file that can't be written is reported, and a later save still works.
+            File.Move(QFile, QFile + ".bak");
+            Directory.CreateDirectory(QFile);
+            string warned = null;
+            WhenShown<Form>(box =>
+            {
+                warned = Get<string>(box, "msgbox_text");
+                box.DialogResult = DialogResult.OK;
+                return true;
+            });
+            Call(form, "SaveQ_Click", null, null);
+            Assert.Contains("EQuestions.xml", warned);
+            Directory.Delete(QFile);
+            File.Move(QFile + ".bak", QFile);
             Call(form, "SaveQ_Click", null, null);
 
             string saved = File.ReadAllText(QFile);

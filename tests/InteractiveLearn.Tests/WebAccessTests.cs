@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -37,6 +38,16 @@ namespace InteractiveLearn.Tests
             });
         }
 
+        /// <summary>
+        /// The dialog of the started window, with its texts, as the web button hands it over.
+        /// </summary>
+        static WebAccess WebDialogOf(Form1 form)
+        {
+            WebAccess dialog = Get<WebAccess>(form, "m_webform");
+            dialog.m_lbls = Get<labels>(form, "m_labels");
+            return dialog;
+        }
+
         [Fact]
         public void AFileDownloadedFromTheSiteBecomesTheQuestionsFile()
         {
@@ -47,6 +58,14 @@ namespace InteractiveLearn.Tests
             try
             {
                 Form1 form = StartForm();
+                // A file that can't be written is not taken as downloaded.
+                WebAccess web = WebDialogOf(form);
+                string folder = Path.Combine(WorkDir, "MotionEnglish.xml");
+                Directory.CreateDirectory(folder);
+                Assert.False((bool)Call(web, "DownloadQFile", "MotionEnglish"));
+                Assert.Contains("MotionEnglish.xml", Get<Label>(web, "label1").Text);
+                Directory.Delete(folder);
+
                 ClickDownloadWhenListed();
                 Call(form, "webbut_Click", null, null);
                 Assert.True(File.Exists(Path.Combine(WorkDir, "MotionEnglish.xml")));
@@ -101,6 +120,35 @@ namespace InteractiveLearn.Tests
             }
             finally
             {
+                WebRequest.DefaultWebProxy = null;
+            }
+        }
+
+        [Fact]
+        public void AnEmptyAnswerOfTheSiteIsShownAsAnError()
+        {
+            int port = FreePort();
+            HttpListener site = new HttpListener();
+            site.Prefixes.Add("http://*:" + port + "/");
+            site.Start();
+            new Thread(() =>
+            {
+                try { while (true) site.GetContext().Response.Close(); }
+                catch (Exception) { }
+            }) { IsBackground = true }.Start();
+            WebRequest.DefaultWebProxy = new WebProxy("127.0.0.1", port);
+            try
+            {
+                WebAccess dialog = WebDialogOf(StartForm());
+                Label label1 = Get<Label>(dialog, "label1");
+                Call(dialog, "LoadQlistFromWeb");
+                Assert.StartsWith("Could not reach the website.", label1.Text);
+                Assert.False((bool)Call(dialog, "DownloadQFile", "MotionEnglish"));
+                Assert.StartsWith("בעיה בגישה לאתר.", label1.Text);
+            }
+            finally
+            {
+                site.Close();
                 WebRequest.DefaultWebProxy = null;
             }
         }
