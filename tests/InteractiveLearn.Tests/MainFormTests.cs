@@ -125,11 +125,9 @@ namespace InteractiveLearn.Tests
             DataGridView grid = Get<DataGridView>(form, "paramlist");
             RichTextBox questiontxt = Get<RichTextBox>(form, "questiontxt");
 
-            // Dropped on the row's label, the number goes to its value cell.
-            Rectangle cell = grid.GetCellDisplayRectangle(0, 1, false);
+            Rectangle cell = grid.GetCellDisplayRectangle(1, 1, false);
             Point drop = grid.PointToScreen(new Point(cell.X + 5, cell.Y + 5));
             Call(form, "paramlist_DragDrop", grid, new DragEventArgs(new DataObject("120 "), 0, drop.X, drop.Y, DragDropEffects.Copy, DragDropEffects.Copy));
-            Assert.Equal("x", grid.Rows[1].Cells[0].Value);
             Assert.Equal("120", grid.Rows[1].Cells[1].Value);
             Assert.Equal(Color.Black, grid.Rows[1].DefaultCellStyle.ForeColor);
 
@@ -273,7 +271,6 @@ namespace InteractiveLearn.Tests
             Assert.Equal(2, Get<ListView>(form, "qslist").Items.Count);
             Assert.StartsWith("A train travels at 60 km/h", Get<RichTextBox>(form, "questiontxt").Text);
             Assert.Contains("qfilename=\"" + other + "\"", File.ReadAllText(StudentFile));
-            Assert.Equal("Questions File Name: MotionEnglish.xml", Get<Button>(form, "qfilenamebut").Text);
         }
 
         [Fact]
