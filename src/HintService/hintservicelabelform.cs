@@ -8,7 +8,7 @@ namespace HintService
     {
         private const int LINELEN = 20;
 
-        CustomLabel l;
+        CustomLabel balloon;
         PictureBox mainpic;
         Size mainpicsize;
         public Font m_font;
@@ -20,24 +20,24 @@ namespace HintService
         {
             m_font = tfont;
             this.mainpic = mainpic;
-            l = new CustomLabel();
+            balloon = new CustomLabel();
             mainf = fparent;
-            fparent.Controls.Add(l);
-            l.Visible = false;
-            l.Width = 240;
-            l.BackColor = Color.FromKnownColor(KnownColor.Info);
-            l.BorderStyle = BorderStyle.None;
-            l.RightToLeft = RightToLeft.No;
-            l.Font = tfont;
-            l.Click += new System.EventHandler(this.lbl_Click);
+            fparent.Controls.Add(balloon);
+            balloon.Visible = false;
+            balloon.Width = 240;
+            balloon.BackColor = Color.FromKnownColor(KnownColor.Info);
+            balloon.BorderStyle = BorderStyle.None;
+            balloon.RightToLeft = RightToLeft.No;
+            balloon.Font = tfont;
+            balloon.Click += new System.EventHandler(this.lbl_Click);
         }
 
         public void SetRTLMode(bool RTLmode)
         {
             if (RTLmode)
-                l.RightToLeft = RightToLeft.Yes;
+                balloon.RightToLeft = RightToLeft.Yes;
             else
-                l.RightToLeft = RightToLeft.No;
+                balloon.RightToLeft = RightToLeft.No;
         }
 
         private void lbl_Click(object sender, EventArgs e)
@@ -47,7 +47,7 @@ namespace HintService
         {
             if (H == null) return;
 
-            H.set(m_hd);
+            H.CopyTo(m_hd);
             if (mainpic.Image != null)
                 mainpicsize = mainpic.Image.Size;
             else
@@ -55,8 +55,8 @@ namespace HintService
                 mainpicsize.Width = 0; mainpicsize.Height = 0;
             }
 
-            l.Text = H.text;
-            l.BringToFront();
+            balloon.Text = H.text;
+            balloon.BringToFront();
 
             m_pinform = mainpic.PointToScreen(H.picpos);
             m_pinform.X -= mainf.Left;
@@ -66,34 +66,34 @@ namespace HintService
 
         public void HideHint()
         {
-            if (l.Visible)
+            if (balloon.Visible)
             {
                 mainpic.Refresh();
-                l.Visible = false;
+                balloon.Visible = false;
             }
         }
 
         //Preparing the data and showing the hint. The graphics object is created here since we measure the required area for the text
         public void ShowHintNoUpdate(Point piclocation)
         {
-            Graphics G = l.CreateGraphics();
+            Graphics G = balloon.CreateGraphics();
 
-            l.Height = Convert.ToInt32(G.MeasureString(l.Text, m_font, l.Width - LINELEN).Height + l.Font.SizeInPoints * 2);
+            balloon.Height = Convert.ToInt32(G.MeasureString(balloon.Text, m_font, balloon.Width - LINELEN).Height + balloon.Font.SizeInPoints * 2);
             G.Dispose();
-            l.Location = new Point(piclocation.X - l.Width + 16, piclocation.Y - 12);
+            balloon.Location = new Point(piclocation.X - balloon.Width + 16, piclocation.Y - 12);
             
-            l.Visible = true;
+            balloon.Visible = true;
         }
         // Checking for visibility
         public bool IsHintShown()
         {
-            return l.Visible;
+            return balloon.Visible;
         }
 
         public bool IsMouseOverHintLabel(Point pMouse) 
         {
-            if (pMouse.X >= l.Location.X && pMouse.X <= l.Location.X + l.Size.Width
-                    && pMouse.Y >= l.Location.Y && pMouse.Y <= l.Location.Y + l.Size.Height)
+            if (pMouse.X >= balloon.Location.X && pMouse.X <= balloon.Location.X + balloon.Size.Width
+                    && pMouse.Y >= balloon.Location.Y && pMouse.Y <= balloon.Location.Y + balloon.Size.Height)
                 return true;
             else
                 return false;
@@ -141,7 +141,7 @@ namespace HintService
             hdclone.text=text;
             return hdclone;
         }
-        public void set(HintData hd)
+        public void CopyTo(HintData hd)
            {
                 hd.picpos.X = picpos.X;
                hd.picpos.Y = picpos.Y;

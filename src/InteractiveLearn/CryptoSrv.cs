@@ -27,10 +27,10 @@ namespace InteractiveLearn
         public static string GetEcnryptedMD5(string input)
         {
             MD5 md5Hash = MD5.Create();
-            string ssss = GetMd5Hash(md5Hash, input);
+            string md5hex = GetMd5Hash(md5Hash, input);
             byte[] IV = Encoding.UTF8.GetBytes("IV_PLACEHOLDER__");
             byte[] KEY = Encoding.UTF8.GetBytes("KEY_PLACEHOLDER_0123456789ABCDEF");
-            byte[] encdata= Encrypt(StrToByteArray(ssss), KEY, IV);
+            byte[] encdata= Encrypt(StrToByteArray(md5hex), KEY, IV);
             return ConvertBytesToHexStr(encdata);
         }
         public static byte[] StrToByteArray(string str)

@@ -67,7 +67,7 @@ namespace InteractiveLearn
         private System.Windows.Forms.Label qtxtlbl;
         private System.Windows.Forms.Label dbglbl;
         private System.Windows.Forms.TextBox edittxt;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button settingsbut;
         private System.Windows.Forms.ListView qslist;
         private System.Windows.Forms.Panel stepspanel;
         private System.Windows.Forms.Label params_title;
@@ -85,11 +85,11 @@ namespace InteractiveLearn
         private System.Windows.Forms.Timer SaveRectTimer;
         private System.Windows.Forms.Panel settingspanel;
         private System.Windows.Forms.Panel innerpanel;
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Button closesettingsbut;
+        private System.Windows.Forms.Label langlbl;
         private System.Windows.Forms.Panel settingsshadowpanel;
-        private System.Windows.Forms.Label label3;
-        private System.Windows.Forms.Label label4;
+        private System.Windows.Forms.Label settingstitle;
+        private System.Windows.Forms.Label settingsline;
         private System.Windows.Forms.PictureBox qpic;
         private System.Windows.Forms.Timer qtxttimer;
         private System.Windows.Forms.ComboBox langlist;
@@ -152,11 +152,11 @@ namespace InteractiveLearn
             this.webbut = new System.Windows.Forms.Button();
             this.qfilenamebut = new System.Windows.Forms.Button();
             this.fontbut = new System.Windows.Forms.Button();
-            this.label3 = new System.Windows.Forms.Label();
+            this.settingstitle = new System.Windows.Forms.Label();
             this.langlist = new System.Windows.Forms.ComboBox();
-            this.label4 = new System.Windows.Forms.Label();
-            this.button2 = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.settingsline = new System.Windows.Forms.Label();
+            this.closesettingsbut = new System.Windows.Forms.Button();
+            this.langlbl = new System.Windows.Forms.Label();
             this.settingsshadowpanel = new System.Windows.Forms.Panel();
             this.qtxttimer = new System.Windows.Forms.Timer(this.components);
             this.qpanel = new System.Windows.Forms.Panel();
@@ -167,7 +167,7 @@ namespace InteractiveLearn
             this.microimages = new System.Windows.Forms.ImageList(this.components);
             this.helpbut = new System.Windows.Forms.Button();
             this.hintbut = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.settingsbut = new System.Windows.Forms.Button();
             this.qpic = new System.Windows.Forms.PictureBox();
             this.stepspanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.ok_pic)).BeginInit();
@@ -521,7 +521,7 @@ namespace InteractiveLearn
             this.updateQtest_but.Text = "Update Q text";
             this.updateQtest_but.UseVisualStyleBackColor = true;
             this.updateQtest_but.Visible = false;
-            this.updateQtest_but.Click += new System.EventHandler(this.button2_Click);
+            this.updateQtest_but.Click += new System.EventHandler(this.updateQtest_but_Click);
             // 
             // SaveRectTimer
             // 
@@ -545,11 +545,11 @@ namespace InteractiveLearn
             this.innerpanel.Controls.Add(this.webbut);
             this.innerpanel.Controls.Add(this.qfilenamebut);
             this.innerpanel.Controls.Add(this.fontbut);
-            this.innerpanel.Controls.Add(this.label3);
+            this.innerpanel.Controls.Add(this.settingstitle);
             this.innerpanel.Controls.Add(this.langlist);
-            this.innerpanel.Controls.Add(this.label4);
-            this.innerpanel.Controls.Add(this.button2);
-            this.innerpanel.Controls.Add(this.label1);
+            this.innerpanel.Controls.Add(this.settingsline);
+            this.innerpanel.Controls.Add(this.closesettingsbut);
+            this.innerpanel.Controls.Add(this.langlbl);
             this.innerpanel.Location = new System.Drawing.Point(1, 1);
             this.innerpanel.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
             this.innerpanel.Name = "innerpanel";
@@ -597,15 +597,15 @@ namespace InteractiveLearn
             this.fontbut.UseVisualStyleBackColor = true;
             this.fontbut.Click += new System.EventHandler(this.fontbut_Click);
             // 
-            // label3
+            // settingstitle
             // 
-            this.label3.Location = new System.Drawing.Point(13, 0);
-            this.label3.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label3.Name = "label3";
-            this.label3.Size = new System.Drawing.Size(156, 18);
-            this.label3.TabIndex = 6;
-            this.label3.Text = "Settings";
-            this.label3.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.settingstitle.Location = new System.Drawing.Point(13, 0);
+            this.settingstitle.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.settingstitle.Name = "settingstitle";
+            this.settingstitle.Size = new System.Drawing.Size(156, 18);
+            this.settingstitle.TabIndex = 6;
+            this.settingstitle.Text = "Settings";
+            this.settingstitle.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // langlist
             // 
@@ -620,39 +620,39 @@ namespace InteractiveLearn
             this.langlist.TabIndex = 8;
             this.langlist.SelectedIndexChanged += new System.EventHandler(this.langlist_SelectedIndexChanged);
             // 
-            // label4
+            // settingsline
             // 
-            this.label4.BackColor = System.Drawing.Color.Silver;
-            this.label4.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            this.label4.Location = new System.Drawing.Point(7, 20);
-            this.label4.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label4.Name = "label4";
-            this.label4.Size = new System.Drawing.Size(180, 3);
-            this.label4.TabIndex = 7;
+            this.settingsline.BackColor = System.Drawing.Color.Silver;
+            this.settingsline.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
+            this.settingsline.Location = new System.Drawing.Point(7, 20);
+            this.settingsline.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.settingsline.Name = "settingsline";
+            this.settingsline.Size = new System.Drawing.Size(180, 3);
+            this.settingsline.TabIndex = 7;
             // 
-            // button2
+            // closesettingsbut
             // 
-            this.button2.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
-            this.button2.FlatAppearance.BorderSize = 0;
-            this.button2.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.button2.Location = new System.Drawing.Point(173, 1);
-            this.button2.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(19, 19);
-            this.button2.TabIndex = 5;
-            this.button2.Text = "X";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click_1);
+            this.closesettingsbut.FlatAppearance.BorderColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(255)))), ((int)(((byte)(192)))));
+            this.closesettingsbut.FlatAppearance.BorderSize = 0;
+            this.closesettingsbut.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.closesettingsbut.Location = new System.Drawing.Point(173, 1);
+            this.closesettingsbut.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
+            this.closesettingsbut.Name = "closesettingsbut";
+            this.closesettingsbut.Size = new System.Drawing.Size(19, 19);
+            this.closesettingsbut.TabIndex = 5;
+            this.closesettingsbut.Text = "X";
+            this.closesettingsbut.UseVisualStyleBackColor = true;
+            this.closesettingsbut.Click += new System.EventHandler(this.closesettingsbut_Click);
             // 
-            // label1
+            // langlbl
             // 
-            this.label1.AutoSize = true;
-            this.label1.Location = new System.Drawing.Point(10, 37);
-            this.label1.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
-            this.label1.Name = "label1";
-            this.label1.Size = new System.Drawing.Size(54, 13);
-            this.label1.TabIndex = 3;
-            this.label1.Text = "language:";
+            this.langlbl.AutoSize = true;
+            this.langlbl.Location = new System.Drawing.Point(10, 37);
+            this.langlbl.Margin = new System.Windows.Forms.Padding(2, 0, 2, 0);
+            this.langlbl.Name = "langlbl";
+            this.langlbl.Size = new System.Drawing.Size(54, 13);
+            this.langlbl.TabIndex = 3;
+            this.langlbl.Text = "language:";
             // 
             // settingsshadowpanel
             // 
@@ -742,19 +742,19 @@ namespace InteractiveLearn
             this.hintbut.MouseLeave += new System.EventHandler(this.hintbut_MouseLeave);
             this.hintbut.MouseMove += new System.Windows.Forms.MouseEventHandler(this.hintbut_MouseMove);
             // 
-            // button1
+            // settingsbut
             // 
-            this.button1.FlatAppearance.BorderSize = 0;
-            this.button1.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
-            this.button1.Image = global::InteractiveLearn.Properties.Resources.wheel5;
-            this.button1.Location = new System.Drawing.Point(10, 4);
-            this.button1.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(30, 37);
-            this.button1.TabIndex = 17;
-            this.button1.TextImageRelation = System.Windows.Forms.TextImageRelation.TextAboveImage;
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click_1);
+            this.settingsbut.FlatAppearance.BorderSize = 0;
+            this.settingsbut.FlatStyle = System.Windows.Forms.FlatStyle.Flat;
+            this.settingsbut.Image = global::InteractiveLearn.Properties.Resources.wheel5;
+            this.settingsbut.Location = new System.Drawing.Point(10, 4);
+            this.settingsbut.Margin = new System.Windows.Forms.Padding(2, 2, 2, 2);
+            this.settingsbut.Name = "settingsbut";
+            this.settingsbut.Size = new System.Drawing.Size(30, 37);
+            this.settingsbut.TabIndex = 17;
+            this.settingsbut.TextImageRelation = System.Windows.Forms.TextImageRelation.TextAboveImage;
+            this.settingsbut.UseVisualStyleBackColor = true;
+            this.settingsbut.Click += new System.EventHandler(this.settingsbut_Click);
             // 
             // qpic
             // 
@@ -778,7 +778,7 @@ namespace InteractiveLearn
             this.Controls.Add(this.edittxt);
             this.Controls.Add(this.hintbut);
             this.Controls.Add(this.hsplit);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.settingsbut);
             this.Controls.Add(this.updateQtest_but);
             this.Controls.Add(this.UpdateQ);
             this.Controls.Add(this.SaveQ);
@@ -822,8 +822,8 @@ namespace InteractiveLearn
             // Parenting the picture to the text box makes its position relative to the text, which
             // CenterlizeImage relies on.
             qpic.Parent = questiontxt;
-            hintbut.Top = button1.Top;
-            hintbut.Left = button1.Left + button1.Width + 4;
+            hintbut.Top = settingsbut.Top;
+            hintbut.Left = settingsbut.Left + settingsbut.Width + 4;
             innerpanel.BringToFront();
         }
         private void InitParamGrid()
@@ -839,10 +839,6 @@ namespace InteractiveLearn
 
             imgc.DefaultCellStyle.NullValue =null;
         }
-        private void button1_Click(object sender, EventArgs e)
-        {
-        }
-
         /// <summary>
         /// Clear comes first because this also runs on a language change. Tool names must stay
         /// unique, since items are found by Name (tools.Items[name]).
@@ -1177,8 +1173,8 @@ namespace InteractiveLearn
             // 0-based, so every lookup adds 1 (list row 0 maps to service step 1).
             SolutionStep selectedStep = m_SolSRV.GetStep(stepid + 1);
             
-            // The hint button is enabled per step. When a step has a hint, the question's first
-            // hint is passed to set() on it.
+            // The hint button is enabled per step. When a step has a hint, it is copied into
+            // m_Qhint, the hint that the button shows.
             hintbut.Enabled = (selectedStep.hint != null);
             if(selectedStep.hint== null)
             {
@@ -1189,7 +1185,7 @@ namespace InteractiveLearn
             }
             else
             { 
-                selectedStep.hint.set(m_Qhint);
+                selectedStep.hint.CopyTo(m_Qhint);
             }
 
             // One array is reused for every row. Rows.Add(object[]) takes the values when it is
@@ -1467,14 +1463,14 @@ namespace InteractiveLearn
             ok_pic.Left = 250;
             ok_pic.Top = 4;
             ok_pic.BringToFront();
-            helpbut.Top = button1.Top;
-            helpbut.Left = button1.Left + button1.Width + 4;
+            helpbut.Top = settingsbut.Top;
+            helpbut.Left = settingsbut.Left + settingsbut.Width + 4;
             hintbut.Left = helpbut.Left + helpbut.Width + 4;
         }
         private void SetTipTexts()
         {   
             toolTip1.SetToolTip(helpbut, m_labels.GetLabel(labels.LBL_IDS.TIP_HELPBUT));
-            toolTip1.SetToolTip(button1, m_labels.GetLabel(labels.LBL_IDS.TIP_SETTINGS));
+            toolTip1.SetToolTip(settingsbut, m_labels.GetLabel(labels.LBL_IDS.TIP_SETTINGS));
         }
         private void SetCaptionsTexts()
         {
@@ -1869,15 +1865,15 @@ namespace InteractiveLearn
 
             int errnum=0;
 
-            int tmpe=0;
+            int newerrors=0;
             CheckUserAnswer(ref errnum, ParamListrowid,m_currentstep);
 
-            tmpe = errnum;
+            newerrors = errnum;
             // The repository adds the errors found here to the question's count and gives back the
             // total. The list text is refreshed only when the count grows.
             m_Repos.SetStudentAnswer(m_questions[GetSafeSelectedQuestionViewItem().Index], m_SolSRV.GetStepList(), ref errnum, ok_pic.Visible);
             m_Repos.SaveStudentToFile();
-            if (tmpe > 0)
+            if (newerrors > 0)
             {
                 SetCurretQErrnum(errnum.ToString());
             }
@@ -1972,9 +1968,9 @@ namespace InteractiveLearn
            
             // The question counts as solved when the number of completed steps equals the expected
             // number. That also marks its list icon with image 0 (okicon).
-            int x = m_SolSRV.GetNumberOfCompletedSteps();
-            stepstitle.Text = m_labels.GetLabel(labels.LBL_IDS.LBL_STEPSTITLE) + GUIServices.BuildStringStepFromTotal(x, m_SolSRV.GetQuestionStepsNum());
-            if (x == m_SolSRV.GetQuestionStepsNum())
+            int donesteps = m_SolSRV.GetNumberOfCompletedSteps();
+            stepstitle.Text = m_labels.GetLabel(labels.LBL_IDS.LBL_STEPSTITLE) + GUIServices.BuildStringStepFromTotal(donesteps, m_SolSRV.GetQuestionStepsNum());
+            if (donesteps == m_SolSRV.GetQuestionStepsNum())
             {
                 ok_pic.Visible = true;
                 GetSafeSelectedQuestionViewItem().ImageIndex = 0;
@@ -2341,7 +2337,7 @@ namespace InteractiveLearn
             UpdateQuestionStepsToXML();
         }
 
-        private void button2_Click(object sender, EventArgs e)
+        private void updateQtest_but_Click(object sender, EventArgs e)
         {
             UpdateQuestionTextToXML();
         }
@@ -2411,7 +2407,7 @@ namespace InteractiveLearn
            
         }
 
-        private void button1_Click_1(object sender, EventArgs e)
+        private void settingsbut_Click(object sender, EventArgs e)
         {
             ShowSettings();
         }
@@ -2454,7 +2450,7 @@ namespace InteractiveLearn
             SaveRectTimer.Enabled = false;
         }
 
-        private void button2_Click_1(object sender, EventArgs e)
+        private void closesettingsbut_Click(object sender, EventArgs e)
         {
             settingspanel.Visible = false;
             settingsshadowpanel.Visible = false;

@@ -29,36 +29,36 @@ namespace InteractiveLearn
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            this.button1 = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.okbut = new System.Windows.Forms.Button();
+            this.msglbl = new System.Windows.Forms.Label();
             this.toolpic = new System.Windows.Forms.PictureBox();
             this.ramzor = new System.Windows.Forms.PictureBox();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.blinktimer = new System.Windows.Forms.Timer(this.components);
             ((System.ComponentModel.ISupportInitialize)(this.toolpic)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.ramzor)).BeginInit();
             this.SuspendLayout();
             // 
-            // button1
+            // okbut
             // 
-            this.button1.Location = new System.Drawing.Point(157, 175);
-            this.button1.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(92, 30);
-            this.button1.TabIndex = 0;
-            this.button1.Text = "OK";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.okbut.Location = new System.Drawing.Point(157, 175);
+            this.okbut.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.okbut.Name = "okbut";
+            this.okbut.Size = new System.Drawing.Size(92, 30);
+            this.okbut.TabIndex = 0;
+            this.okbut.Text = "OK";
+            this.okbut.UseVisualStyleBackColor = true;
+            this.okbut.Click += new System.EventHandler(this.okbut_Click);
             // 
-            // label1
+            // msglbl
             // 
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(177)));
-            this.label1.Location = new System.Drawing.Point(32, 84);
-            this.label1.Name = "label1";
-            this.label1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.label1.Size = new System.Drawing.Size(349, 89);
-            this.label1.TabIndex = 1;
-            this.label1.Text = "label1";
-            this.label1.Click += new System.EventHandler(this.label1_Click);
+            this.msglbl.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(177)));
+            this.msglbl.Location = new System.Drawing.Point(32, 84);
+            this.msglbl.Name = "msglbl";
+            this.msglbl.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
+            this.msglbl.Size = new System.Drawing.Size(349, 89);
+            this.msglbl.TabIndex = 1;
+            this.msglbl.Text = "label1";
+            this.msglbl.Click += new System.EventHandler(this.msglbl_Click);
             // 
             // toolpic
             // 
@@ -83,10 +83,10 @@ namespace InteractiveLearn
             this.ramzor.TabIndex = 3;
             this.ramzor.TabStop = false;
             // 
-            // timer1
+            // blinktimer
             // 
-            this.timer1.Interval = 500;
-            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.blinktimer.Interval = 500;
+            this.blinktimer.Tick += new System.EventHandler(this.blinktimer_Tick);
             // 
             // Form2
             // 
@@ -96,8 +96,8 @@ namespace InteractiveLearn
             this.ControlBox = false;
             this.Controls.Add(this.ramzor);
             this.Controls.Add(this.toolpic);
-            this.Controls.Add(this.label1);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.msglbl);
+            this.Controls.Add(this.okbut);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
             this.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
             this.MaximizeBox = false;
@@ -114,10 +114,10 @@ namespace InteractiveLearn
 
         #endregion
 
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Button okbut;
+        private System.Windows.Forms.Label msglbl;
         private System.Windows.Forms.PictureBox toolpic;
         private System.Windows.Forms.PictureBox ramzor;
-        private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.Timer blinktimer;
     }
 }

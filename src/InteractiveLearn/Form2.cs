@@ -20,8 +20,8 @@ namespace InteractiveLearn
             CenterToScreen();
             // The tag holds the blink phase 0 or 1 and must be an int before the first tick
             // unboxes it.
-            timer1.Tag = 1;
-            timer1.Enabled = true;
+            blinktimer.Tag = 1;
+            blinktimer.Enabled = true;
         }
 
         /// <summary>
@@ -32,22 +32,22 @@ namespace InteractiveLearn
         {
             toolpic.Image = img;
             if (RTL)
-                label1.RightToLeft = RightToLeft.Yes;
+                msglbl.RightToLeft = RightToLeft.Yes;
             else
-                label1.RightToLeft = RightToLeft.No;
-            label1.Text = txt;
+                msglbl.RightToLeft = RightToLeft.No;
+            msglbl.Text = txt;
             m_ramzorImgB = ramzorImgB;
             m_ramzorImgA = ramzorImgA;
             ShowDialog();
         }
 
-        private void button1_Click(object sender, EventArgs e)
+        private void okbut_Click(object sender, EventArgs e)
         {
-            timer1.Enabled = false;
+            blinktimer.Enabled = false;
             Close();
         }
 
-        private void label1_Click(object sender, EventArgs e)
+        private void msglbl_Click(object sender, EventArgs e)
         {
 
         }
@@ -55,11 +55,11 @@ namespace InteractiveLearn
         private Image m_ramzorImgA;
         private Image m_ramzorImgB;
 
-        private void timer1_Tick(object sender, EventArgs e)
+        private void blinktimer_Tick(object sender, EventArgs e)
         {
             // Flips between 1 and 0, alternating the images every 500 ms tick.
-            timer1.Tag = 1 - (int)timer1.Tag;
-            if ((int)timer1.Tag == 1)
+            blinktimer.Tag = 1 - (int)blinktimer.Tag;
+            if ((int)blinktimer.Tag == 1)
                 ramzor.Image = m_ramzorImgB;
             else
                 ramzor.Image = m_ramzorImgA;

@@ -328,11 +328,11 @@ namespace InteractiveLearn
 		//add a column for the steps view
 		void AddSolutionColumn(string name,int ww)
 		{
-			var prop = new ColumnHeader();
-			prop.Text = name;
-			prop.Width = ww;
-			prop.TextAlign = HorizontalAlignment.Center;
-			m_List.Columns.Add(prop);  
+			var colhead = new ColumnHeader();
+			colhead.Text = name;
+			colhead.Width = ww;
+			colhead.TextAlign = HorizontalAlignment.Center;
+			m_List.Columns.Add(colhead);  
 		}
 		
 		//add a column

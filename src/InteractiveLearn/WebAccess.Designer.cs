@@ -31,9 +31,9 @@ namespace InteractiveLearn
             this.components = new System.ComponentModel.Container();
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(WebAccess));
             this.okbut = new System.Windows.Forms.Button();
-            this.label1 = new System.Windows.Forms.Label();
+            this.msglbl = new System.Windows.Forms.Label();
             this.QFileList = new System.Windows.Forms.ListView();
-            this.timer1 = new System.Windows.Forms.Timer(this.components);
+            this.loadtimer = new System.Windows.Forms.Timer(this.components);
             this.Downloadbut = new System.Windows.Forms.Button();
             this.ramzor2 = new System.Windows.Forms.PictureBox();
             this.ramzor = new System.Windows.Forms.PictureBox();
@@ -53,15 +53,15 @@ namespace InteractiveLearn
             this.okbut.UseVisualStyleBackColor = true;
             this.okbut.Click += new System.EventHandler(this.okbut_Click);
             // 
-            // label1
+            // msglbl
             // 
-            this.label1.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(177)));
-            this.label1.Location = new System.Drawing.Point(165, 21);
-            this.label1.Name = "label1";
-            this.label1.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
-            this.label1.Size = new System.Drawing.Size(309, 66);
-            this.label1.TabIndex = 6;
-            this.label1.Text = "label1";
+            this.msglbl.Font = new System.Drawing.Font("Microsoft Sans Serif", 10.2F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(177)));
+            this.msglbl.Location = new System.Drawing.Point(165, 21);
+            this.msglbl.Name = "msglbl";
+            this.msglbl.RightToLeft = System.Windows.Forms.RightToLeft.Yes;
+            this.msglbl.Size = new System.Drawing.Size(309, 66);
+            this.msglbl.TabIndex = 6;
+            this.msglbl.Text = "label1";
             // 
             // QFileList
             // 
@@ -78,10 +78,10 @@ namespace InteractiveLearn
             this.QFileList.UseCompatibleStateImageBehavior = false;
             this.QFileList.View = System.Windows.Forms.View.Details;
             // 
-            // timer1
+            // loadtimer
             // 
-            this.timer1.Interval = 200;
-            this.timer1.Tick += new System.EventHandler(this.timer1_Tick);
+            this.loadtimer.Interval = 200;
+            this.loadtimer.Tick += new System.EventHandler(this.loadtimer_Tick);
             // 
             // Downloadbut
             // 
@@ -135,7 +135,7 @@ namespace InteractiveLearn
             this.Controls.Add(this.ramzor2);
             this.Controls.Add(this.Downloadbut);
             this.Controls.Add(this.QFileList);
-            this.Controls.Add(this.label1);
+            this.Controls.Add(this.msglbl);
             this.Controls.Add(this.ramzor);
             this.Controls.Add(this.okbut);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -158,9 +158,9 @@ namespace InteractiveLearn
 
         private System.Windows.Forms.PictureBox ramzor;
         private System.Windows.Forms.Button okbut;
-        private System.Windows.Forms.Label label1;
+        private System.Windows.Forms.Label msglbl;
         private System.Windows.Forms.ListView QFileList;
-        private System.Windows.Forms.Timer timer1;
+        private System.Windows.Forms.Timer loadtimer;
         private System.Windows.Forms.Button Downloadbut;
         private System.Windows.Forms.PictureBox ramzor2;
         private System.Windows.Forms.Label versionlbl;

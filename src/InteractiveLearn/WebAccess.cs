@@ -49,14 +49,14 @@ namespace InteractiveLearn
             InitListView();
             QFileList.Items.Clear();
             if (m_lbls.GetCurrentLang() == 0)
-                label1.RightToLeft = RightToLeft.Yes;
+                msglbl.RightToLeft = RightToLeft.Yes;
             else
-                label1.RightToLeft = RightToLeft.No;
-            label1.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_WAITING_FOR_WEBSITE);
+                msglbl.RightToLeft = RightToLeft.No;
+            msglbl.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_WAITING_FOR_WEBSITE);
             m_loadstat = 0;
-            timer1.Interval = 400;
+            loadtimer.Interval = 400;
             Downloadbut.Enabled = false;
-            timer1.Enabled = true;
+            loadtimer.Enabled = true;
         }
 
         private void LoadQlistFromWeb()
@@ -66,13 +66,13 @@ namespace InteractiveLearn
             // Responses that are not XML, including exception messages and replies too short to
             // hold the declaration, are shown as errors.
             if (lines.Length < 7 || !lines.Substring(1, 6).Contains("xml")) {
-                label1.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS)
+                msglbl.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS)
                     + Environment.NewLine + lines;
                 return;
             }
             try { Qlist.LoadXml(lines); }
             catch (XmlException e) {
-                label1.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS)
+                msglbl.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS)
                     + Environment.NewLine + e.Message;
                 return;
             }
@@ -87,7 +87,7 @@ namespace InteractiveLearn
                 qLabel = GetSafeAttrFromXML(xn, "label", "");
                 AddQFileToList(fname, qLabel, qLang);
             }
-            label1.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_NUMBER_OF_FILES_FOUND) + " " + QFileList.Items.Count.ToString();
+            msglbl.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_NUMBER_OF_FILES_FOUND) + " " + QFileList.Items.Count.ToString();
         }
         /// <summary>
         /// Returns dflt when the attribute is absent or the node has no attribute collection, such
@@ -110,9 +110,9 @@ namespace InteractiveLearn
             // being added twice.
             if (QFileList.Columns.Count > 1)
                 return;
-            AddSolutionColumn(m_lbls.GetLabel(labels.LBL_IDS.LBL_FILES_TABLE_FILENAME), 130);
-            AddSolutionColumn(m_lbls.GetLabel(labels.LBL_IDS.LBL_FILES_TABLE_SUBJECT), 140);
-            AddSolutionColumn(m_lbls.GetLabel(labels.LBL_IDS.LBL_FILES_TABLE_LANGUAGE), 100);
+            AddFilesColumn(m_lbls.GetLabel(labels.LBL_IDS.LBL_FILES_TABLE_FILENAME), 130);
+            AddFilesColumn(m_lbls.GetLabel(labels.LBL_IDS.LBL_FILES_TABLE_SUBJECT), 140);
+            AddFilesColumn(m_lbls.GetLabel(labels.LBL_IDS.LBL_FILES_TABLE_LANGUAGE), 100);
         }
 
         private void AddQFileToList(string fname, string label, string lang) 
@@ -124,13 +124,13 @@ namespace InteractiveLearn
             QFileList.Items.Add(litem);
         }
 
-        private void AddSolutionColumn(string name, int ww)
+        private void AddFilesColumn(string name, int ww)
         {
-            ColumnHeader SolutionColumnHeader = new ColumnHeader();
-            SolutionColumnHeader.Text = name;
-            SolutionColumnHeader.Width = ww;
-            SolutionColumnHeader.TextAlign = HorizontalAlignment.Center;
-            QFileList.Columns.Add(SolutionColumnHeader);
+            ColumnHeader colhead = new ColumnHeader();
+            colhead.Text = name;
+            colhead.Width = ww;
+            colhead.TextAlign = HorizontalAlignment.Center;
+            QFileList.Columns.Add(colhead);
         }
 
         /// <summary>
@@ -169,14 +169,14 @@ namespace InteractiveLearn
         /// image by 2 pixels per tick up to 48 and then shrinking the other to 2 and raising it, so
         /// each half-cycle takes about 23 ticks at 100 ms.
         /// </summary>
-        private void timer1_Tick(object sender, EventArgs e)
+        private void loadtimer_Tick(object sender, EventArgs e)
         {
             switch (m_loadstat)
             {
                 case 0:
                     LoadQlistFromWeb();
                     m_loadstat = 1;
-                    timer1.Interval = 100;
+                    loadtimer.Interval = 100;
                     if (QFileList.Items.Count > 0)
                     {
                         QFileList.Items[0].Selected = true;
@@ -211,7 +211,7 @@ namespace InteractiveLearn
             string lines = GetWebSiteResponse("GetQs.asp?qname=" + fname, m_hostname);
 
             if (lines.Length < 7 || !lines.Substring(1, 6).Contains("xml")) {
-                label1.Text = "בעיה בגישה לאתר." + Environment.NewLine + lines;
+                msglbl.Text = "בעיה בגישה לאתר." + Environment.NewLine + lines;
                 return false;
             }
             return SaveQxmlToFile(fname + ".xml", lines);
@@ -234,7 +234,7 @@ namespace InteractiveLearn
             }
             catch (Exception e)
             {
-                label1.Text = e.Message;
+                msglbl.Text = e.Message;
                 return false;
             }
         }
@@ -272,7 +272,7 @@ namespace InteractiveLearn
             string fpath = GetPathInCurrentDirectory(fname + ".xml");
             if (fpath == null)
             {
-                label1.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS);
+                msglbl.Text = m_lbls.GetLabel(labels.LBL_IDS.MSG_ERROR_IN_WEBACCESS);
                 return;
             }
             // Existing files are never overwritten; the user is warned and nothing is fetched.

@@ -360,15 +360,15 @@ namespace InteractiveLearn
             XmlNode xn = root.SelectSingleNode("answers");
             string xpath = ("answer[@qname=" + XPathLiteral(qname) + "]");
             XmlNode xan = xn.SelectSingleNode(xpath);
-            int o = 0;
+            int errnum = 0;
             if (xan != null)
             {
-                o = GetSafeIntAttrFromXML(xan, "errnum",0);
+                errnum = GetSafeIntAttrFromXML(xan, "errnum",0);
                 xn.RemoveChild(xan);
             }
 
-            o += newerrors;
-            newerrors = o;
+            errnum += newerrors;
+            newerrors = errnum;
             XmlElement qElement = (XmlElement)studentxml.CreateElement("answer");
 
             AddAttrToNode(qElement, "qname", qname);
@@ -379,7 +379,7 @@ namespace InteractiveLearn
             else
                 AddAttrToNode(qElement, "status", "partial");
 
-            AddAttrToNode(qElement, "errnum", o.ToString());
+            AddAttrToNode(qElement, "errnum", errnum.ToString());
 
 
             if (aSteps != null)

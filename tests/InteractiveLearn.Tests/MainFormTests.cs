@@ -72,8 +72,8 @@ namespace InteractiveLearn.Tests
             string message = null;
             WhenShown<Form2>(dialog =>
             {
-                message = Get<Label>(dialog, "label1").Text;
-                Get<Button>(dialog, "button1").PerformClick();
+                message = Get<Label>(dialog, "msglbl").Text;
+                Get<Button>(dialog, "okbut").PerformClick();
                 return true;
             });
             // The double-clicked tool counts, not the one selected before.
@@ -152,7 +152,7 @@ namespace InteractiveLearn.Tests
             // A wrong tool on a solved question keeps it solved.
             WhenShown<Form2>(dialog =>
             {
-                Get<Button>(dialog, "button1").PerformClick();
+                Get<Button>(dialog, "okbut").PerformClick();
                 return true;
             });
             AddTool(form, "distancecalc");

@@ -63,7 +63,7 @@ namespace InteractiveLearn.Tests
                 string folder = Path.Combine(WorkDir, "MotionEnglish.xml");
                 Directory.CreateDirectory(folder);
                 Assert.False((bool)Call(web, "DownloadQFile", "MotionEnglish"));
-                Assert.Contains("MotionEnglish.xml", Get<Label>(web, "label1").Text);
+                Assert.Contains("MotionEnglish.xml", Get<Label>(web, "msglbl").Text);
                 Directory.Delete(folder);
 
                 ClickDownloadWhenListed();
@@ -109,7 +109,7 @@ namespace InteractiveLearn.Tests
                 string shown = null;
                 WhenShown<WebAccess>(dialog =>
                 {
-                    shown = Get<Label>(dialog, "label1").Text;
+                    shown = Get<Label>(dialog, "msglbl").Text;
                     if (!shown.StartsWith("Could not reach the website."))
                         return false;
                     dialog.Close();
@@ -140,11 +140,11 @@ namespace InteractiveLearn.Tests
             try
             {
                 WebAccess dialog = WebDialogOf(StartForm());
-                Label label1 = Get<Label>(dialog, "label1");
+                Label msglbl = Get<Label>(dialog, "msglbl");
                 Call(dialog, "LoadQlistFromWeb");
-                Assert.StartsWith("Could not reach the website.", label1.Text);
+                Assert.StartsWith("Could not reach the website.", msglbl.Text);
                 Assert.False((bool)Call(dialog, "DownloadQFile", "MotionEnglish"));
-                Assert.StartsWith("בעיה בגישה לאתר.", label1.Text);
+                Assert.StartsWith("בעיה בגישה לאתר.", msglbl.Text);
             }
             finally
             {
