@@ -8,14 +8,12 @@ namespace HintService
     {
         protected override void OnPaint(PaintEventArgs e)
         {
-            SolidBrush Brush = new SolidBrush(this.ForeColor);
             Pen Pen = new Pen(Color.Black);
             lbl_Paint(e);
             Rectangle RectText = this.ClientRectangle;
             RectText.Width -= 16;
             RectText.Inflate(-5, -5);
             DrawText(e.Graphics, this.Font, this.Text, Pen, RectText);
-            Brush.Dispose();
             Pen.Dispose();
         }
 

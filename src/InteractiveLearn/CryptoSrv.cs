@@ -54,7 +54,7 @@ namespace InteractiveLearn
         {
             // Convert the input string to a byte array and compute the hash.
             byte[] data = md5Hash.ComputeHash(Encoding.UTF8.GetBytes(input));
-            return ConvertBytesToHexStr(data); ;
+            return ConvertBytesToHexStr(data);
         }
         private static string ConvertBytesToHexStr(byte[] data)
         {

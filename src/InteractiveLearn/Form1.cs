@@ -876,12 +876,9 @@ namespace InteractiveLearn
             string[] arr, arr2,arr3;
             int i;
             SolutionStep newStep = new SolutionStep();
-            string paramsstr = lparams;
-            arr = paramsstr.Split(',');
-            paramsstr = labels;
-            arr2 = paramsstr.Split(',');
-            paramsstr = imagenames;
-            arr3 = paramsstr.Split(',');
+            arr = lparams.Split(',');
+            arr2 = labels.Split(',');
+            arr3 = imagenames.Split(',');
             for (i = 0; i < arr.Length; i++)
             {
                 if (imagenames != "" && arr3.Length > i)
@@ -903,12 +900,9 @@ namespace InteractiveLearn
             string[] arr, arr2, arr3;
             int i;
             SolutionStep newStep = new SolutionStep();
-            string paramsstr = lparams;
-            arr = paramsstr.Split(',');
-            paramsstr = labels;
-            arr2 = paramsstr.Split(',');
-            paramsstr = imagenames;
-            arr3 = paramsstr.Split(',');
+            arr = lparams.Split(',');
+            arr2 = labels.Split(',');
+            arr3 = imagenames.Split(',');
             for (i = 0; i < arr.Length; i++)
             {
                 if (imagenames != "" && arr3.Length > i)
@@ -930,7 +924,7 @@ namespace InteractiveLearn
             ListViewItem newitem = new ListViewItem();
             newitem.ImageKey = imgk;
             newitem.Name = tname;
-            newitem.Tag = (object)newstep;
+            newitem.Tag = newstep;
             tools.Items.Add(newitem);
         }
 
@@ -941,7 +935,7 @@ namespace InteractiveLearn
             newitem.ImageKey = imgk;
             newitem.Name = tname;
             newitem.ToolTipText = ttooltip;
-            newitem.Tag = (object)newstep;
+            newitem.Tag = newstep;
             tools.Items.Add(newitem);
         }
 
@@ -1081,7 +1075,6 @@ namespace InteractiveLearn
             if (item != null)
             {
                 int errnum = 0;
-                SolutionStep current = new SolutionStep();
                 if(!m_SolSRV.AddStep(item.Text,item.ImageKey, item.Name, (SolutionStep)item.Tag, "Step xxx", IsEditMode(),m_labels.GetLabel(labels.LBL_IDS.LBL_STEPWAITING)))
                 {
                     // Tag holds the tool's step template; its type is used to find where that step
@@ -1190,8 +1183,7 @@ namespace InteractiveLearn
 
             // One array is reused for every row. Rows.Add(object[]) takes the values when it is
             // called, so refilling obj for the next param is fine.
-            string[] NamandVal = { "", "" };
-            obj = NamandVal;
+            obj = new string[] { "", "" };
             foreach (StepParam sp in selectedStep.pList)
             {
                 pt = m_SolSRV.GetStepParamValueType(sp);
@@ -1288,8 +1280,7 @@ namespace InteractiveLearn
             DataGridViewComboBoxCell dgvcb = new DataGridViewComboBoxCell();
             string[] itms;
             int i;
-                string x = vls;
-                itms = x.Split(',');
+            itms = vls.Split(',');
             for (i = 0; i < itms.Length; i++)
             {
                 dgvcb.Items.Add(itms[i]);
@@ -1554,7 +1545,7 @@ namespace InteractiveLearn
         {
             for (int i = 0; i < lv.Columns.Count;i++ )
             {
-                lv.Columns[i].Width = (int)cols[i];
+                lv.Columns[i].Width = cols[i];
             }            
         }
         /// <summary>
@@ -1569,11 +1560,11 @@ namespace InteractiveLearn
                 // Position 3 is the row-header width, not a fourth column.
                 if(i==3)
                 {
-                    lv.RowHeadersWidth = (int)cols[i];
+                    lv.RowHeadersWidth = cols[i];
                 }
                 else
                 {
-                    lv.Columns[i].Width = (int)cols[i];
+                    lv.Columns[i].Width = cols[i];
                 }
                 
             }
@@ -1723,10 +1714,10 @@ namespace InteractiveLearn
                 newStep.product = ss.product;
                 if(ss.hint != null)
                 {
-                    newStep.hint = (HintData)ss.hint.Clone();
+                    newStep.hint = ss.hint.Clone();
                     if (m_Qhint == null)
                     {
-                        m_Qhint = (HintData)newStep.hint.Clone();
+                        m_Qhint = newStep.hint.Clone();
                     }
                 }
                 m_SolSRV.AddValidStep(ss.type, newStep);
@@ -2100,11 +2091,8 @@ namespace InteractiveLearn
 
         private void SaveCurrentQ(string qnm)
         {
-            int[] s, p;
-            int[] s2 = new int[1];
-            s = s2;
-            int[] p2 = new int[1];
-            p = p2;
+            int[] s = new int[1];
+            int[] p = new int[1];
             Rectangle mainformrect=new Rectangle(0,0,0,0);
             // Only the question name matters here. The zero rectangle and the one-element width
             // arrays stand for "no layout".
@@ -2152,8 +2140,6 @@ namespace InteractiveLearn
         {
             if (e.Header == solution_steps.Columns[3] && e.SubItem.Text != "")//text
             {
-                Rectangle r =e.Bounds;
-                Rectangle newrect = new Rectangle(r.X, e.Bounds.Y, e.Bounds.Width, e.Bounds.Height);
                 TextFormatFlags flags;
                 if (m_labels.GetCurrentLang() == 0)
                 {
@@ -2164,7 +2150,7 @@ namespace InteractiveLearn
                 {
                     flags = TextFormatFlags.Bottom | TextFormatFlags.WordBreak;                 
                 }
-                TextRenderer.DrawText(e.Graphics, e.SubItem.Text, solution_steps.Font, newrect, SystemColors.ControlText, flags);
+                TextRenderer.DrawText(e.Graphics, e.SubItem.Text, solution_steps.Font, e.Bounds, SystemColors.ControlText, flags);
  
              }
             else
@@ -2180,8 +2166,7 @@ namespace InteractiveLearn
                         return;
                     }
                     e.DrawBackground();
-                    Rectangle r = e.Bounds;
-                    Rectangle newrect = new Rectangle(r.X, e.Bounds.Y, e.Bounds.Height, e.Bounds.Height);
+                    Rectangle newrect = new Rectangle(e.Bounds.X, e.Bounds.Y, e.Bounds.Height, e.Bounds.Height);
                     // The using block disposes what Images[] returns; the ImageList hands back a
                     // new bitmap for each access, so its stored image is untouched.
                     using (Image image = toolimagelist.Images["smily"]) e.Graphics.DrawImage(image, newrect);
@@ -2253,8 +2238,7 @@ namespace InteractiveLearn
             {
                 m_rightclickondigit = true;
                 m_lastselectedtext = GUIServices.GetRTFTextInPosition(questiontxt, e.Location);
-                Point p = e.Location;
-                Point mnupoint=new Point(p.X,e.Location.Y);
+                Point mnupoint = e.Location;
                 mnupoint.Y += 10;
                 cmenu.Show(questiontxt,mnupoint);
                 qtxttimer.Enabled = true;
@@ -2439,11 +2423,8 @@ namespace InteractiveLearn
         private void SaveRectTimer_Tick(object sender, EventArgs e)
         {
             Rectangle mainformrect = new Rectangle(this.Left, this.Top, this.Width, this.Height);
-            int[] s, p;
-            int[] s2 = {solution_steps.Columns[0].Width, solution_steps.Columns[1].Width, solution_steps.Columns[2].Width, solution_steps.Columns[3].Width };
-            s = s2;
-            int[] p2 = {paramlist.Columns[0].Width, paramlist.Columns[1].Width, paramlist.Columns[2].Width, paramlist.RowHeadersWidth};
-            p = p2;
+            int[] s = {solution_steps.Columns[0].Width, solution_steps.Columns[1].Width, solution_steps.Columns[2].Width, solution_steps.Columns[3].Width };
+            int[] p = {paramlist.Columns[0].Width, paramlist.Columns[1].Width, paramlist.Columns[2].Width, paramlist.RowHeadersWidth};
             // An empty question name here means only the layout is saved. SaveCurrentQ does the
             // opposite and saves the question with a zero rectangle.
             m_Repos.SaveStudentState("", mainformrect,toolspanel.Height,s,p,GetWinState());

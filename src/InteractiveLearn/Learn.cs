@@ -257,8 +257,7 @@ namespace InteractiveLearn
 				if (m_validsteps[stepid].hint == null)
 					return null;
 			
-				HintService.HintData hh = m_validsteps[stepid].hint.Clone();
-				return hh;
+				return m_validsteps[stepid].hint.Clone();
 			}
 			catch
 			{
@@ -486,8 +485,7 @@ namespace InteractiveLearn
 			foreach (KeyValuePair<int, SolutionStep> kvpair in m_steps)
 			{
 				// Copies are returned, so callers cannot change the stored steps.
-				SolutionStep ii = kvpair.Value.Clone();
-				lst.Add(ii);
+				lst.Add(kvpair.Value.Clone());
 			}
 			return lst;
 		}
@@ -548,7 +546,7 @@ namespace iTrainerPics
 			XmlElement existingsec = picsxml.DocumentElement;
 				
 			string strc="question[@name=" + XPathLiteral(oldname) + "]";  
-			XmlNode node =  (XmlElement) existingsec.SelectSingleNode(strc);
+			XmlNode node =  existingsec.SelectSingleNode(strc);
 			if (node == null)
 				return false;
 
@@ -566,7 +564,7 @@ namespace iTrainerPics
 			XmlElement existingsec = picsxml.DocumentElement;
 				
 			string strc="question[@name=" + XPathLiteral(picname) + "]";  
-			XmlNode node =  (XmlElement) existingsec.SelectSingleNode(strc);
+			XmlNode node =  existingsec.SelectSingleNode(strc);
 			if (node == null)
 				return false;
 
@@ -630,7 +628,7 @@ namespace iTrainerPics
 			XmlElement existingsec = picsxml.DocumentElement;
 				
 			string strc="question[@name=" + XPathLiteral(qname) + "]";  
-			XmlNode node =  (XmlElement) existingsec.SelectSingleNode(strc);
+			XmlNode node =  existingsec.SelectSingleNode(strc);
 			if (node == null)
 				return false;
 			XmlNode imgnode = node.SelectSingleNode("picture");
@@ -662,7 +660,7 @@ namespace iTrainerPics
 	       	XmlElement existingsec = picsxml.DocumentElement;
 				
 			string strc="question[@name=" + XPathLiteral(qname) + "]";  
-			XmlNode node =  (XmlElement) existingsec.SelectSingleNode(strc);
+			XmlNode node =  existingsec.SelectSingleNode(strc);
 			if (node == null)
 				return false;
 			XmlNode imgnode = node.SelectSingleNode("picture");
@@ -698,7 +696,7 @@ namespace iTrainerPics
 	        XmlElement existingsec = picsxml.DocumentElement;
 						
 			string strc="question[@name=" + XPathLiteral(qname) + "]";  
-			XmlNode node =  (XmlElement) existingsec.SelectSingleNode(strc);
+			XmlNode node =  existingsec.SelectSingleNode(strc);
 			if (node == null)
 				return;
 			

@@ -125,7 +125,7 @@ namespace InteractiveLearn
             if (xqnode != null) return;
 
 
-            XmlElement qElement = (XmlElement)chainxml.CreateElement("question");
+            XmlElement qElement = chainxml.CreateElement("question");
             AddAttrToNode(qElement, "name", qname);
             AddAttrToNode(qElement, "label", qlbl);
 
@@ -369,7 +369,7 @@ namespace InteractiveLearn
 
             errnum += newerrors;
             newerrors = errnum;
-            XmlElement qElement = (XmlElement)studentxml.CreateElement("answer");
+            XmlElement qElement = studentxml.CreateElement("answer");
 
             AddAttrToNode(qElement, "qname", qname);
             if (aSteps != null)
@@ -448,7 +448,7 @@ namespace InteractiveLearn
             XmlElement root = studentxml.DocumentElement;
 
             XmlNode xn = root.SelectSingleNode("laststates");
-            return GetSafeAttrFromXML(xn, "font", "Microsoft Sans Serif,10.8");;
+            return GetSafeAttrFromXML(xn, "font", "Microsoft Sans Serif,10.8");
         }
         public void GetLastStudentStates(ref string qname, ref int top, ref int left, ref int H, ref int W, ref int splitty, ref string wstate)
         {
@@ -491,7 +491,7 @@ namespace InteractiveLearn
             studentxml.AppendChild(root);
 
             
-            XmlElement qElement = (XmlElement)studentxml.CreateElement("laststates");
+            XmlElement qElement = studentxml.CreateElement("laststates");
 
             root.AppendChild(qElement);
 
@@ -517,8 +517,6 @@ namespace InteractiveLearn
 
                 dict.Add(GetSafeAttrFromXML(xnn, "qname",""), ans);
             }
-            root = null;
-            xn = null;
             return dict;
         }
         
@@ -544,7 +542,6 @@ namespace InteractiveLearn
                 }
                 result.Add(sp);
             }
-            xnList = null;
             return result;
         }
     }
