@@ -818,7 +818,7 @@ namespace InteractiveLearn
         public Form1()
         {
             InitializeComponent();
-            m_labels.SetCurrentLang(0);
+            m_labels.SetCurrentLang((int)labels.LBL_LANGUAGE.HEBREW);
             // Parenting the picture to the text box makes its position relative to the text, which
             // CenterlizeImage relies on.
             qpic.Parent = questiontxt;
@@ -1107,7 +1107,7 @@ namespace InteractiveLearn
                     }
 
 
-                    m_form2.ShowToolError(errMessage,toolimagelist.Images[item.ImageKey], smallimages.Images[okimg], smallimages.Images[erimg],m_labels.GetCurrentLang()==0);
+                    m_form2.ShowToolError(errMessage,toolimagelist.Images[item.ImageKey], smallimages.Images[okimg], smallimages.Images[erimg],m_labels.GetCurrentLang()==(int)labels.LBL_LANGUAGE.HEBREW);
                     item.ForeColor = System.Drawing.Color.Red;
                     errnum = 1;
                 }
@@ -1444,7 +1444,7 @@ namespace InteractiveLearn
             // Created late, after the first question is loaded. UpdateResize and HSplitUpdate
             // reach m_hint only while qpic is visible, so this depends on that ordering.
             m_hint = new Hint(qpic, this,solution_steps.Font);
-            m_hint.SetRTLMode(m_labels.GetCurrentLang() == 0);
+            m_hint.SetRTLMode(m_labels.GetCurrentLang() == (int)labels.LBL_LANGUAGE.HEBREW);
 
             SetTipTexts();
 
@@ -2141,7 +2141,7 @@ namespace InteractiveLearn
             if (e.Header == solution_steps.Columns[3] && e.SubItem.Text != "")//text
             {
                 TextFormatFlags flags;
-                if (m_labels.GetCurrentLang() == 0)
+                if (m_labels.GetCurrentLang() == (int)labels.LBL_LANGUAGE.HEBREW)
                 {
                     // Hebrew (language 0) is drawn right-to-left and aligned to the right.
                     flags = TextFormatFlags.Bottom | TextFormatFlags.Right |TextFormatFlags.RightToLeft | TextFormatFlags.WordBreak;
@@ -2499,7 +2499,7 @@ namespace InteractiveLearn
                 InitCmenu();
                 InitParamGrid();
 
-                m_hint.SetRTLMode(m_labels.GetCurrentLang() == 0);
+                m_hint.SetRTLMode(m_labels.GetCurrentLang() == (int)labels.LBL_LANGUAGE.HEBREW);
 
                 SetQlistComHeaderTexts();
                 
@@ -2723,7 +2723,7 @@ namespace InteractiveLearn
 
         private void helpbut_Click(object sender, EventArgs e)
         {
-            m_helpform.ShowDialogEx(m_labels.GetCurrentLang()==0);
+            m_helpform.ShowDialogEx(m_labels.GetCurrentLang()==(int)labels.LBL_LANGUAGE.HEBREW);
         }
 
         private void paramlist_RowHeadersWidthChanged(object sender, EventArgs e)

@@ -48,7 +48,7 @@ namespace InteractiveLearn
             ramzor2.BringToFront();
             InitListView();
             QFileList.Items.Clear();
-            if (m_lbls.GetCurrentLang() == 0)
+            if (m_lbls.GetCurrentLang() == (int)labels.LBL_LANGUAGE.HEBREW)
                 msglbl.RightToLeft = RightToLeft.Yes;
             else
                 msglbl.RightToLeft = RightToLeft.No;
