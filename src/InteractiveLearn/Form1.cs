@@ -80,7 +80,7 @@ namespace InteractiveLearn
         private System.Windows.Forms.Button UpdateQ;
         private System.Windows.Forms.Button updateQtest_but;
         private System.Windows.Forms.ContextMenuStrip cmenu;
-        private System.Windows.Forms.DataGridViewTextBoxColumn Paramname1;
+        private System.Windows.Forms.DataGridViewTextBoxColumn Paramname;
         private System.Windows.Forms.DataGridViewTextBoxColumn Paramval;
         private System.Windows.Forms.Timer SaveRectTimer;
         private System.Windows.Forms.Panel settingspanel;
@@ -98,7 +98,7 @@ namespace InteractiveLearn
         private System.Windows.Forms.Splitter hsplit;
         private System.Windows.Forms.Button hintbut;
         private System.Windows.Forms.Timer hinttimer;
-        private System.Windows.Forms.ToolTip toolTip1;
+        private System.Windows.Forms.ToolTip tooltips;
         private System.Windows.Forms.DataGridViewImageColumn state;
         private System.Windows.Forms.ImageList microimages;
         private System.Windows.Forms.PictureBox ok_pic;
@@ -138,7 +138,7 @@ namespace InteractiveLearn
             this.stepstitle = new System.Windows.Forms.Label();
             this.params_title = new System.Windows.Forms.Label();
             this.paramlist = new System.Windows.Forms.DataGridView();
-            this.Paramname1 = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            this.Paramname = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.Paramval = new System.Windows.Forms.DataGridViewTextBoxColumn();
             this.state = new System.Windows.Forms.DataGridViewImageColumn();
             this.solution_steps = new System.Windows.Forms.ListView();
@@ -163,7 +163,7 @@ namespace InteractiveLearn
             this.toolspanel = new System.Windows.Forms.Panel();
             this.hsplit = new System.Windows.Forms.Splitter();
             this.hinttimer = new System.Windows.Forms.Timer(this.components);
-            this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
+            this.tooltips = new System.Windows.Forms.ToolTip(this.components);
             this.microimages = new System.Windows.Forms.ImageList(this.components);
             this.helpbut = new System.Windows.Forms.Button();
             this.hintbut = new System.Windows.Forms.Button();
@@ -398,7 +398,7 @@ namespace InteractiveLearn
             this.paramlist.ColumnHeadersDefaultCellStyle = dataGridViewCellStyle1;
             this.paramlist.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
             this.paramlist.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
-            this.Paramname1,
+            this.Paramname,
             this.Paramval,
             this.state});
             dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
@@ -434,12 +434,12 @@ namespace InteractiveLearn
             this.paramlist.DragDrop += new System.Windows.Forms.DragEventHandler(this.paramlist_DragDrop);
             this.paramlist.DragEnter += new System.Windows.Forms.DragEventHandler(this.paramlist_DragEnter);
             // 
-            // Paramname1
+            // Paramname
             // 
-            this.Paramname1.HeaderText = "Param1";
-            this.Paramname1.Name = "Paramname1";
-            this.Paramname1.ReadOnly = true;
-            this.Paramname1.Width = 80;
+            this.Paramname.HeaderText = "Param1";
+            this.Paramname.Name = "Paramname";
+            this.Paramname.ReadOnly = true;
+            this.Paramname.Width = 80;
             // 
             // Paramval
             // 
@@ -1460,8 +1460,8 @@ namespace InteractiveLearn
         }
         private void SetTipTexts()
         {   
-            toolTip1.SetToolTip(helpbut, m_labels.GetLabel(labels.LBL_IDS.TIP_HELPBUT));
-            toolTip1.SetToolTip(settingsbut, m_labels.GetLabel(labels.LBL_IDS.TIP_SETTINGS));
+            tooltips.SetToolTip(helpbut, m_labels.GetLabel(labels.LBL_IDS.TIP_HELPBUT));
+            tooltips.SetToolTip(settingsbut, m_labels.GetLabel(labels.LBL_IDS.TIP_SETTINGS));
         }
         private void SetCaptionsTexts()
         {
@@ -2412,7 +2412,7 @@ namespace InteractiveLearn
             string path="";
             string fname="";
             GUIServices.SplitPathToDirFilePair(m_Repos.GetDBFileName(), ref path, ref fname);
-            toolTip1.SetToolTip(qfilenamebut, m_Repos.GetDBFileName());
+            tooltips.SetToolTip(qfilenamebut, m_Repos.GetDBFileName());
             qfilenamebut.Text = "Questions File Name: " + fname;
         }
 

@@ -53,7 +53,7 @@ namespace InteractiveLearn
 		/// </summary>
 		public string name;     // according the position: A,B,C,
 		public string type;		// the operator
-		public List<StepParam> pList = new List<StepParam>();  // for every item can be ccc user_val =? correct_val, 
+		public List<StepParam> pList = new List<StepParam>();  // for every item: user_val =? correct_val
 		
 		public string product = "";   // the product of the step execution
 		
